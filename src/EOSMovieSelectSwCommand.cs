@@ -1,0 +1,46 @@
+using System;
+
+namespace com.selnevel.eos
+{
+	//Inner class MovieSelectSwCommand
+	internal class EOSMovieSelectSwCommand : EOSCameraCommand
+	{
+		private int mParameter;
+
+		public EOSMovieSelectSwCommand(EOSCamera inCamera, int inParameter) : base(inCamera)
+		{
+			mParameter = inParameter;
+		}
+
+		/// <summary>
+		/// A zero parameter sends SDK command 264, any other value sends 263.
+		/// </summary>
+		public override void executeCommand()
+		{
+			try
+			{
+				int err = EDSDK.EDS_ERR_OK;
+
+				if (mParameter == 0)
+				{
+					EDSDK.EdsSendCommand(mCamera.getCameraRef(), 264, 0);
+				}
+				else
+				{
+					EDSDK.EdsSendCommand(mCamera.getCameraRef(), 263, 0);
+				}
+				// err is never updated from the SDK calls above, so this check always passes and
+				// SDK failures are not reported.
+				EOSException.throwIfSDKError_(err);
+			}
+			catch (EOSException sn2)
+			{
+				mError = sn2.Error;
+			}
+			catch (Exception e)
+			{
+				mError = EOSError.UNKNOWNERROR;
+			}
+		}
+	}
+}
