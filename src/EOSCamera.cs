@@ -1085,7 +1085,7 @@ namespace com.selnevel.eos {
             // aemode の確認
             lock (mAEMode) {
                 if (mAEMode.Data != null) {
-                    aeMode = (uint)mAEMode.Data;
+                    aeMode = (uint)(int)mAEMode.Data;
                 }
             }
 
@@ -1093,7 +1093,7 @@ namespace com.selnevel.eos {
             lock (mTv) {
                 
                 if (mTv.Data != null) {
-                    tv = (uint)mTv.Data; // Tv 値
+                    tv = (uint)(int)mTv.Data; // Tv 値
                 }
             }
 
@@ -3579,7 +3579,7 @@ namespace com.selnevel.eos {
                                 camera.getCameraItemDatabasePrivate().addItem(item);
                             }
                             if (item.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_UNKNOWN 
-                                && item.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_FOLDER) {
+                                && item.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_NONE) {
                                 EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_ITEM_ADDED, 
                                     item);
                                 EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, 
@@ -3614,7 +3614,7 @@ namespace com.selnevel.eos {
                         }
                         Action<EOSItem> dirItemRemoved = (EOSItem inItem) => {
                             if (inItem.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_UNKNOWN
-                                && inItem.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_FOLDER) {
+                                && inItem.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_NONE) {
                                 EOSEvent evt = new EOSEvent(
                                         EOSEvent.EventID.EOS_EVENT_ITEM_REMOVED,
                                         inItem);

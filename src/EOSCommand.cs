@@ -242,6 +242,15 @@ namespace com.selnevel.eos
 				mRunnable.Run();
 		}
 
+		/// <summary>Command priority for setLevel: a lower level runs first.</summary>
+		public enum EOS_CommandLevel
+		{
+            /// <summary/>
+			Important = 1,
+            /// <summary/>
+			Normal = 2,
+		};
+
 		/// <summary>Command ID
 		/// <para>Some IDs are defined as per camera.
 		/// </para></summary>

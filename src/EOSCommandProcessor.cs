@@ -10,6 +10,9 @@ namespace com.selnevel.eos
 	internal class EOSCommandProcessor
 	{
 
+		/// <summary>Level of live view frame requests, below every other command's.</summary>
+		public const int EOS_COMMAND_OBTAIN_LIVEVIEW = 4;
+
 		public static EOSCommandProcessor getInstance()
 		{
 			return sInstance;

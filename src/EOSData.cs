@@ -180,6 +180,14 @@ public EOSData() {
 
 	public class EOSLiveViewState {
 
+		/// <summary>
+		/// Run states of EOSLiveViewManager's worker: it waits while stopped, fetches frames while
+		/// running, and ends on termination.
+		/// </summary>
+		internal const int EOS_LVRUN_STOPPED = 0;
+		internal const int EOS_LVRUN_RUNNING = 1;
+		internal const int EOS_LVRUN_TERMINATION = 2;
+
 		private int mDeviceValue;
 
 		private int mRemoteState;

@@ -88,8 +88,8 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
         {
             mObjectContainer.Object = true;
             // After a cancel the item goes back to downloaded if an earlier thumbnail path exists,
-            // otherwise to unknown.
-            mItem.setDownloadStateThumbnail(mItem.getThumbnailPath() != null ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DOWNLOADED : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_UNKNOWN);
+            // otherwise to not downloaded.
+            mItem.setDownloadStateThumbnail(mItem.getThumbnailPath() != null ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
         }
     }
     /// <summary>
@@ -131,7 +131,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
 		try {
             EDSDK.ThumbnailImagePropertyEx itemInfo;
             // Start downloading of the image
-            string filePath = sDirPath + @"\" + mItem.getParentDirectoryItemRef() + mItem.getItemName();
+            string filePath = sDirPath + "/" + mItem.getParentDirectoryItemRef() + mItem.getItemName();
 			//Thumbnail acquisition process to the camera
             if (!mIsImageInfoOnly)
             {

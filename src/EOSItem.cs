@@ -367,10 +367,11 @@ namespace com.selnevel.eos
                         this.mItemType = EOSItem.ItemType.EOS_ITEM_TYPE_STILL;
                         this.mItemSupport = EOS_ITEM_SUPPORT_OK;
                     }
-                    // File names are read as four leading characters followed by an eight digit
-                    // number, so a name shorter than twelve characters throws here. Because the
-                    // size is read after the parse, a failed parse also leaves mImageSize at 0.
-                    num = int.Parse(this.mItemName.Substring(4, 8));
+                    // File names are read as four leading characters followed by a four digit
+                    // number, as in IMG_0001.JPG, so a name shorter than eight characters throws
+                    // here. Because the size is read after the parse, a failed parse also leaves
+                    // mImageSize at 0.
+                    num = int.Parse(this.mItemName.Substring(4, 4));
                     this.mImageSize = inInfo.mSize;
                 } else {
                     this.mItemType = EOSItem.ItemType.EOS_ITEM_TYPE_NONE;

@@ -880,7 +880,7 @@ namespace com.selnevel.eos
 
                         if (lastItem != null)
                         {
-                            if (lastItem.getGroupType() == EOSItem.EOSGroupType.EOS_GROUP_TYPE_NONE && inItem.getGroupType() == EOSItem.EOSGroupType.EOS_GROUP_TYPE_RAW_AND_JPEG)
+                            if (lastItem.getGroupType() == EOSItem.EOSGroupType.EOS_GROUP_TYPE_RAW_AND_JPEG && inItem.getGroupType() == EOSItem.EOSGroupType.EOS_GROUP_TYPE_RAW_AND_JPEG)
                             {
                                 // The RAW+JPEG pair is resolved by looking only at characters 8 to
                                 // 11 of the previous item's name, so this assumes an 8.3 style

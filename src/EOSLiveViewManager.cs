@@ -1,5 +1,6 @@
 using System;
 using System.Threading;
+using EOSLiveViewState = com.selnevel.eos.EOSData.EOSLiveViewState;
 
 namespace com.selnevel.eos
 {

@@ -40,11 +40,14 @@ namespace com.selnevel.eos
 		}
 
 		/// <summary>
-		/// Left empty on purpose as an override, so this command is not run through the base
-		/// class's execute path.
+		/// Runs the cancel and its completion without the base class's CurrentCommand bookkeeping,
+		/// so it does not wait behind, or stand in for, the command it cancels.
 		/// </summary>
 		public override void execute()
 		{
+			mError = EOSError.NOERR;
+			executeCommand();
+			notifyCompletion(!Concurrent);
 		}
 
 		public override bool IsConcurrent
