@@ -166,9 +166,9 @@ namespace com.selnevel.eos
 					mLiveViewMode = connectedCamera.getLiveViewState().getLiveViewMode();
 				}
 				// Pending downloads were posted under the old condition, so they are discarded
-				// before the worker resumes.
+				// before the worker resumes. The event is left as it is: resetting it here could
+				// take back the wake-up of a startLiveView just before, before the worker saw it.
 				EOSCommandProcessor.getInstance().removeCommand(EOSCommand.EOS_CommandID.DownloadEvfCommand);
-				processorResetEvent.Reset();
 			}
 		}
 
