@@ -3,6 +3,7 @@ using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Threading;
 using System.Xml.Serialization;
 
@@ -549,8 +550,8 @@ namespace com.selnevel.eos
                             lCameraInfo[EOS_CONNECTED_CAMERA_MAC_ADDRESS] = mConnectedCamera.getMacAddress();
                             lCameraInfo[EOS_CONNECTED_CAMERA_NICKNAME] = mConnectedCamera.getCameraNickName();
 
-                            if (mCameraHistoryList.Contains(lCameraInfo))//接続履歴があれば削除
-                                mCameraHistoryList.Remove(lCameraInfo);
+                            // An earlier entry with the same values is this camera's.
+                            mCameraHistoryList.RemoveAll(h => h.Count == lCameraInfo.Count && !h.Except(lCameraInfo).Any());//接続履歴があれば削除
                             // The newest connection goes at index 0, so the history is ordered
                             // from most recent to oldest.
                             mCameraHistoryList.Insert(0, lCameraInfo);//最先頭に追加
@@ -1017,15 +1018,84 @@ namespace com.selnevel.eos
             return mCameraHistoryList;
         }
 
+        /// <summary>
+        /// The connection history as it is saved, newest first, in a file beside SDKSetting.xml.
+        /// </summary>
+        public class CameraHistorySetting
+        {
+            public const string FileName = "CameraHistory.xml";
+
+            public List<CameraHistoryEntry> Cameras = new List<CameraHistoryEntry>();
+        }
+
+        public class CameraHistoryEntry
+        {
+            public string Name;
+            public string MacAddress;
+            public string NickName;
+        }
+
+        private static string getCameraHistoryPath()
+        {
+            return Path.Combine(Path.GetDirectoryName(SDKSetting.FilePath), CameraHistorySetting.FileName);
+        }
+
+        /// <summary>
+        /// A missing, unreadable or malformed file ends in the empty catch and gives an empty
+        /// history, as for the GUID.
+        /// </summary>
         private List<Dictionary<string, string>> loadCameraHistoryList()
         {
             List<Dictionary<String, String>> lHistoryList = new List<Dictionary<String, String>>();
-
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(CameraHistorySetting));
+                using (StreamReader sr = new StreamReader(getCameraHistoryPath(), System.Text.Encoding.UTF8))
+                {
+                    CameraHistorySetting history = (CameraHistorySetting)serializer.Deserialize(sr);
+                    foreach (CameraHistoryEntry entry in history.Cameras)
+                    {
+                        Dictionary<string, string> lCameraInfo = new Dictionary<string, string>();
+                        lCameraInfo[EOS_CONNECTED_CAMERA_NAME] = entry.Name;
+                        lCameraInfo[EOS_CONNECTED_CAMERA_MAC_ADDRESS] = entry.MacAddress;
+                        lCameraInfo[EOS_CONNECTED_CAMERA_NICKNAME] = entry.NickName;
+                        lHistoryList.Add(lCameraInfo);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
             return lHistoryList;
         }
 
+        /// <summary>
+        /// The file is overwritten; write errors are ignored, so the history then lasts only for
+        /// this run.
+        /// </summary>
         private void saveCameraHistoryList(List<Dictionary<string, string>> inHistoryList)
         {
+            CameraHistorySetting history = new CameraHistorySetting();
+            foreach (Dictionary<string, string> lCameraInfo in inHistoryList)
+            {
+                history.Cameras.Add(new CameraHistoryEntry
+                {
+                    Name = lCameraInfo[EOS_CONNECTED_CAMERA_NAME],
+                    MacAddress = lCameraInfo[EOS_CONNECTED_CAMERA_MAC_ADDRESS],
+                    NickName = lCameraInfo[EOS_CONNECTED_CAMERA_NICKNAME],
+                });
+            }
+            try
+            {
+                XmlSerializer serializer = new XmlSerializer(typeof(CameraHistorySetting));
+                using (StreamWriter sw = new StreamWriter(getCameraHistoryPath(), false, System.Text.Encoding.UTF8))
+                {
+                    serializer.Serialize(sw, history);
+                }
+            }
+            catch (Exception)
+            {
+            }
         }
         #endregion
 
