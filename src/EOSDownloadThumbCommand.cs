@@ -144,6 +144,8 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
                 //Update thumbnail Information
                 mItem.setImageInfo(itemInfo);
                 mThumbnailPath = filePath;
+                // A copy, so the cached file stays free to be deleted.
+                using (Bitmap thumbnail = new Bitmap(filePath)) mImage = new Bitmap(thumbnail);
             }
             else
             {

@@ -40,7 +40,7 @@ namespace com.selnevel.eos.tests
             EOSCore.SDKSetting.FilePath = Path.Combine(Card, "SDKSetting.xml");
             EOSCore.setOption(EOSCore.EOS_DIRECT_CONNECT_CAMERA, false);
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
-            Core.addEventListener(EOSEvent.EventType.EOS_CORE_EVENT, OnEvent);
+            // Every listener hears every event, whatever type it is added for.
             Core.addEventListener(EOSEvent.EventType.EOS_CAMERA_EVENT, OnEvent);
         }
 
