@@ -213,6 +213,8 @@ namespace com.selnevel.eos
 						int isSupport = 0;
 						err = EDSDK.EdsIsSupportCamera((int)deviceInfo.mUsbId, out isSupport);
 						EOSException.throwIfSDKError_(err);
+						// The SDK answers the USB ID it supports, as EOSCore.IsSupportCamera reads it.
+						isSupport = (isSupport == (int)deviceInfo.mUsbId) ? 1 : 0;
 						// A non-zero ignore flag forces the camera to be treated as supported.
 						isSupport = (mIgnoreSupportCamera != 0 ? 1 : isSupport);
 						EOSException.throwIf_((isSupport != 1), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000104));
