@@ -3193,12 +3193,12 @@ namespace com.selnevel.eos {
         public static void deleteAllCacheFiles() {
             int i;
 
-            for (i = 0; i < 2; i++) {
+            for (i = 0; i < EOSCamera.sCacheDir.Length; i++) {
                 try
                 {
                     string cacheDir = EOSCore.getInstance().getCacheDir() + "/" + EOSCamera.sCacheDir[i];
                     if (Directory.Exists(cacheDir))
-                        Directory.Delete(cacheDir);
+                        Directory.Delete(cacheDir, true);
                 }
                 catch(Exception)
                 {

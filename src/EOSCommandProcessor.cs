@@ -70,6 +70,12 @@ namespace com.selnevel.eos
 				mProcessor.Join();
 				mProcessor = null;
 			}
+			// The abort can end Run before it discards the queue, so it is discarded here, and a
+			// later execute does not run an earlier session's commands.
+			lock (mQueue)
+			{
+				mQueue.Clear();
+			}
 		}
 
 		public void tryCancelCommand(List<EOSCommand.EOS_CommandID> inCommandList, System.Object inParam)
@@ -332,11 +338,12 @@ namespace com.selnevel.eos
 			Monitor.Enter(this);
 			try
 			{
-				// This waits, holding the processor lock, until no command is running; 100000
-				// ticks is 10 ms.
+				// This waits until no command is running, 10 ms (100000 ticks) at a time; the
+				// processor lock is released during each wait, since the running command takes
+				// it to clear CurrentCommand.
 				while (mCurrentCommand != null)
 				{
-					Thread.Sleep(new TimeSpan(100000)); //0.01;
+					Monitor.Wait(this, new TimeSpan(100000)); //0.01;
 					// On the main thread, camera events are polled while waiting so the SDK can
 					// keep making progress.
 					if (EOSCore.isMainthread())
@@ -390,7 +397,7 @@ namespace com.selnevel.eos
 									isWaitUntilDone = true;
 									break;
 								}
-								Thread.Sleep(new TimeSpan(100000)); //0.01;
+								Monitor.Wait(this, new TimeSpan(100000)); //0.01;
 								if (EOSCore.isMainthread())
 								{
 									if (inCommand.mCommandID == EOSCommand.EOS_CommandID.CameraCommand)

@@ -67,6 +67,9 @@ namespace com.selnevel.eos
 		{
 			if (mProcessor == null)
 			{
+				// A terminate before left the state at termination, which would end the new
+				// worker at once.
+				mLiveViewRun = EOSLiveViewState.EOS_LVRUN_STOPPED;
 				mProcessor = new Thread(Run);
 				mProcessor.Start();
 			}

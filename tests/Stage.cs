@@ -40,6 +40,9 @@ namespace com.selnevel.eos.tests
             EOSCore.SDKSetting.FilePath = Path.Combine(Card, "SDKSetting.xml");
             EOSCore.setOption(EOSCore.EOS_DIRECT_CONNECT_CAMERA, false);
             SynchronizationContext.SetSynchronizationContext(new SynchronizationContext());
+            // Tests hold pool threads on purpose, and the library's frames and handlers run on
+            // pool threads too, so the pool starts with room for both.
+            ThreadPool.SetMinThreads(16, 16);
             // Every listener hears every event, whatever type it is added for.
             Core.addEventListener(EOSEvent.EventType.EOS_CAMERA_EVENT, OnEvent);
         }
