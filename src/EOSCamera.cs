@@ -3805,7 +3805,7 @@ namespace com.selnevel.eos {
                                 if (EDSDK.EdsGetImportItemRef(camera.getCameraRef(), no, out directoryItemRef) == 0) {
                                     EDSDK.EdsDirectoryItemInfo dirItemInfo;
                                     if (EDSDK.EdsGetDirectoryItemInfo(directoryItemRef, out dirItemInfo) == 0) {
-                                        EDSDK.DirectoryItemInfo firstBornItemInfo = (EDSDK.DirectoryItemInfo)imp.Object;
+                                        EDSDK.DirectoryItemInfo firstBornItemInfo = new EDSDK.DirectoryItemInfo(dirItemInfo);
 
                                         EOSItem newItem = new EOSItem(firstBornItemInfo);
                                         
@@ -3847,8 +3847,11 @@ namespace com.selnevel.eos {
         private void handleCtgInfoCheckCompleted(IntPtr inVolRef) {
             
             // The storage list may not exist yet. The check is retried every 10 ms until it does,
-            // and only then is the reference released.
-            if (mStorageInfoList == null) {
+            // and only then is the reference released. A camera that is gone will have none, so
+            // the check ends there.
+            if (mCameraRef == EDSDK.OBJ_NULL) {
+                EDSDK.EdsRelease(inVolRef);
+            } else if (mStorageInfoList == null) {
                 Task.Run(async () => {
                     Task.Delay(10).Wait();
                     handleCtgInfoCheckCompleted(inVolRef);
