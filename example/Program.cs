@@ -36,7 +36,10 @@ class Program
         Print("build item database", camera.initCameraItemDatabase(camera.getStorageInfoList()[0]));
         EOSItemDatabase database = null;
         for (int i = 0; i < 50 && (database = camera.getCameraItemDatabase()) == null; i++) Thread.Sleep(100);
-        List<EOSItem> items = database == null ? new List<EOSItem>() : database.getItemListRating(EOSItem.RatingValue.EOS_RATING_VALUE_NONE);
+        List<EOSItem> items = new List<EOSItem>();
+        if (database != null)
+            foreach (EOSItemDatabase.EOSFolderInfo folder in database.getDatabaseInfo(EOSItemDatabase.DatabaseInfoType.EOS_DATABASE_INFO_DIRECTORY, EOSItemDatabase.DatabaseOrder.EOS_ORDER_LOW_TO_HIGH).getInfoList())
+                items.AddRange(database.getItemListFolder(folder.getName()));
         foreach (EOSItem item in items)
             Console.WriteLine("  {0,-14} {1,10} bytes  {2}  rating {3}", item.getItemName(), item.getImageSize(), item.getShootingDate(), item.getRating());
         EOSItem still = items.Find(i => i.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_STILL);
@@ -69,10 +72,10 @@ class Program
         switch (e.getEventID())
         {
             case EOSEvent.EventID.EOS_EVENT_PROPERTY_CHANGED:
-                EOSProperty p = (EOSProperty)arg;
-                if (p.PropertyID == 0x405) Console.WriteLine("  event: Av changed to {0:X}", p.Data);
-                return;
             case EOSEvent.EventID.EOS_EVENT_PROPERTY_AVAILLIST_CHANGED:
+                EOSProperty p = (EOSProperty)arg;
+                Console.WriteLine("  event: {0} 0x{1:X} = {2}", e.getEventID(), p.PropertyID,
+                    e.getEventID() == EOSEvent.EventID.EOS_EVENT_PROPERTY_CHANGED ? p.Data : string.Join(",", p.getAvailList()));
                 return;
             case EOSEvent.EventID.EOS_EVENT_ITEM_ADDED:
                 sShot = (EOSItem)arg;

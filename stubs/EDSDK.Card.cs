@@ -97,7 +97,11 @@ namespace com.selnevel.eos
 			if (item == null || !File.Exists(item.mPath)) return ERR_INVALID_HANDLE;
 			File.Delete(item.mPath);
 			CameraObject cam = camera(sCamera);
-			if (cam != null) fireObjectEvent(cam, 0x205, inItemRef);
+			if (cam != null)
+			{
+				fireObjectEvent(cam, 0x205, inItemRef);
+				firePropertyEvent(cam, 0x101, PropID_AvailableShots, 0);
+			}
 			return EDS_ERR_OK;
 		}
 
@@ -299,6 +303,7 @@ namespace com.selnevel.eos
 			}
 			IntPtr shot = itemHandle(path);
 			fireObjectEvent(inCamera, 0x204, shot);
+			firePropertyEvent(inCamera, 0x101, PropID_AvailableShots, 0);
 			if ((int)propertyValue(PropID_PushMode, 0) != 0) fireObjectEvent(inCamera, 0x208, shot);
 			return EDS_ERR_OK;
 		}

@@ -712,7 +712,8 @@ namespace com.selnevel.eos
 			CameraObject cam = camera(inCameraRef);
 			if (cam == null) return ERR_INVALID_HANDLE;
 			cam.mSessionOpen = true;
-			foreach (int id in new List<int>(sProperties.Keys))
+			List<int> ids = new List<int>(sProperties.Keys) { PropID_AvailableShots, PropID_UTCTime };
+			foreach (int id in ids)
 			{
 				if (id != PropID_CFn) firePropertyEvent(cam, 0x101, id, 0);
 				if (sPropertyDescs.ContainsKey(id)) firePropertyEvent(cam, 0x102, id, 0);
