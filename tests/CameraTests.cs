@@ -151,6 +151,8 @@ namespace com.selnevel.eos.tests
             {
                 EOSCamera camera = stage.Connect();
                 Stage.Ok(camera.driveLens(0x8000, 3, true, null));
+                Stage.Ok(camera.movieSw(true, true, null));
+                Stage.Ok(camera.saveTo(2, true, null));
                 Stage.Ok(camera.drivePowerZoom(1, true, null));
                 int status = EOSData.EOS_POWERZOOM_STATUS_MASK_ENABLE | EOSData.EOS_POWERZOOM_STATUS_MASK_DRIVING;
                 Assert.Equal(status, stage.WaitFor(ID.EOS_EVENT_POWERZOOM_INFO_CHANGED));
