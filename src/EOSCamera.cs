@@ -3353,8 +3353,7 @@ namespace com.selnevel.eos {
                     property.Data = inData;
                     if (inPropertyID == 0x9) {
                         EOSData.EOSCustomFunction customFunction = (EOSData.EOSCustomFunction)inData;
-                        // Dictionary.Add throws on a custom function Id that is already present.
-                        mCustomFunction.Add(customFunction.Id, customFunction);
+                        mCustomFunction[customFunction.Id] = customFunction;
                     } else if (inPropertyID == 0x416) {
                         // Removing the lens resets the power zoom status to 0.
                         if ((int)inData == EOS_LENS_STATUS_NONE) {

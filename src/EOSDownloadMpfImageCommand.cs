@@ -25,6 +25,7 @@ internal class EOSDownloadMpfImageCommand : EOSDownloadImageCommand {
 			int err = EOSDownload.DownloadMpfImage(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), imagePath, out device, ref mIsCancel);
 			EOSException.throwIfSDKError_(err);
 			mImagePath = imagePath;
+			reportProgress(100);
 		} catch (EOSException e) {
 			mItem.setItemSupport(device);
 			mError = downloadError(e.Error);

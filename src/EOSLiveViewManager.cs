@@ -169,9 +169,14 @@ namespace com.selnevel.eos
 					mLiveViewMode = connectedCamera.getLiveViewState().getLiveViewMode();
 				}
 				// Pending downloads were posted under the old condition, so they are discarded
-				// before the worker resumes. The event is left as it is: resetting it here could
-				// take back the wake-up of a startLiveView just before, before the worker saw it.
+				// before the worker resumes. While running, the event is set so a worker blocked in
+				// mode 2 goes on with the new mode; it is never reset here, which could take back
+				// the wake-up of a startLiveView just before, before the worker saw it.
 				EOSCommandProcessor.getInstance().removeCommand(EOSCommand.EOS_CommandID.DownloadEvfCommand);
+				if (mLiveViewRun == EOSLiveViewState.EOS_LVRUN_RUNNING)
+				{
+					processorResetEvent.Set();
+				}
 			}
 		}
 
@@ -273,14 +278,15 @@ namespace com.selnevel.eos
 
 			/// <summary>
 			/// Runs on the command processor's thread. A frame that is not ready yet is recorded as
-			/// an error rather than retried here.
+			/// an error rather than retried here. A request that runs once live view is stopped asks
+			/// the camera for nothing.
 			/// </summary>
 			public override void executeCommand()
 			{
 				int err = 0;
 				try
 				{
-					if (mCamera.getCameraRef() != IntPtr.Zero)
+					if (mCamera.getCameraRef() != IntPtr.Zero && mLvManager.LiveViewRun == EOSLiveViewState.EOS_LVRUN_RUNNING)
 					{
 						EOSData.EOSLiveViewData liveViewData;
 						err = EOSDownload.DownloadLiveViewData(mCamera.getCameraRef(), out liveViewData);

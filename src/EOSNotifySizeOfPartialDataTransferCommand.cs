@@ -35,13 +35,14 @@ namespace com.selnevel.eos
 		}
 
 		/// <summary>
-		/// Only the non-concurrent path runs the task, synchronously on the calling thread. When
-		/// Concurrent is true, nothing runs.
+		/// The non-concurrent path runs the task synchronously on the calling thread; a concurrent
+		/// one runs it on a pool thread.
 		/// </summary>
 		override public void execute()
 		{
 			if (Concurrent)
 			{
+				System.Threading.Tasks.Task.Run(() => mTask.Run());
 			}
 			else
 			{

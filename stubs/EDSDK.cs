@@ -631,12 +631,15 @@ namespace com.selnevel.eos
 			return EDS_ERR_OK;
 		}
 
-		private static string sDiscoveryGUID;
+		private static IntPtr sAddedContext;
 
+		/// <summary>
+		/// The camera answers a discovery as it answers being attached: through the added handler.
+		/// </summary>
 		public static int EdsDiscoverUPnPCamera(string inInitiatorGUID)
 		{
 			if (!sInitialized) return ERR_NOT_INITIALIZED;
-			sDiscoveryGUID = inInitiatorGUID;
+			if (sAddedHandler != null && sCamera != IntPtr.Zero) sAddedHandler(sAddedContext);
 			return EDS_ERR_OK;
 		}
 
@@ -647,6 +650,7 @@ namespace com.selnevel.eos
 		{
 			if (!sInitialized) return ERR_NOT_INITIALIZED;
 			sAddedHandler = inHandler;
+			sAddedContext = inContext;
 			if (inHandler != null && sCamera != IntPtr.Zero) inHandler(inContext);
 			return EDS_ERR_OK;
 		}

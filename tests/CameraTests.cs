@@ -81,6 +81,18 @@ namespace com.selnevel.eos.tests
         }
 
         [Fact]
+        public void ACustomFunctionIsReadAgain()
+        {
+            using (Stage stage = new Stage())
+            {
+                EOSCamera camera = stage.Connect();
+                Stage.Ok(camera.getPropertyData(0x9, 2, true, null));
+                Stage.Ok(camera.getPropertyData(0x9, 2, true, null));
+                Assert.Equal(new List<int> { 1, 0 }, camera.getCustomFunction()[2].getValue());
+            }
+        }
+
+        [Fact]
         public void BulbModeFollowsAEModeAndTv()
         {
             using (Stage stage = new Stage())
@@ -180,12 +192,22 @@ namespace com.selnevel.eos.tests
                     return rect.Point.X == 80 && rect.Point.Y == 60;
                 });
 
-                Stage.Ok(camera.liveView(false, EOSData.EOS_LIVEVIEW_REMOTE_STATE_FULLSIZE_ON, false, true, null));
                 Func<int> frames = () => stage.Events().Count(e => e.getEventID() == ID.EOS_EVENT_LIVE_VIEW_UPDATE);
+                Stage.Ok(camera.setLiveViewMode(2));
+                Thread.Sleep(300);
+                int suspended = frames();
+                Stage.Ok(camera.setLiveViewMode(1));
+                Until(() => frames() > suspended, "no frame after the suspend ended");
+
+                // In mode 1 the worker waits a second before its next frame request, which thus
+                // comes after the stop.
+                Thread.Sleep(100);
+                Stage.Ok(camera.liveView(false, EOSData.EOS_LIVEVIEW_REMOTE_STATE_FULLSIZE_ON, false, true, null));
                 Thread.Sleep(300);
                 int stopped = frames();
-                Thread.Sleep(600);
+                Thread.Sleep(1000);
                 Assert.Equal(stopped, frames());
+                Assert.DoesNotContain(stage.Events(), e => e.getEventID() == ID.EOS_EVENT_CAMERA_ERROR);
             }
         }
 
@@ -315,6 +337,7 @@ namespace com.selnevel.eos.tests
                 EOSError partial = null;
                 camera.notifySizeOfPartialDataTransfer(2000, 1000, true, e => partial = e);
                 Stage.Ok(partial);
+                Stage.Ok(Posted(op => camera.notifySizeOfPartialDataTransfer(2000, 1500, false, op)));
                 Stage.Ok(camera.notifyFinish(EOSCamera.EOSNotifyFinishType.EOS_NOTIFY_FINISH_OK, true, null));
             }
         }

@@ -42,6 +42,8 @@ namespace com.selnevel.eos.tests
                 Assert.False(string.IsNullOrEmpty((string)entry[EOSCore.EOS_DETECT_CAMERA_PORT_NAME]));
                 Assert.Equal((object)(uint)ModelID, entry[EOSCore.EOS_DETECT_CAMERA_MODEL_ID]);
                 Assert.Equal((object)0x32E1u, entry[EOSCore.EOS_DETECT_CAMERA_USB_ID]);
+                Core.discoverCamera();
+                Assert.Single((List<Dictionary<string, object>>)stage.WaitFor(Detected));
             }
         }
 

@@ -199,9 +199,11 @@ namespace com.selnevel.eos.tests
                 Stage.Picture(Path.Combine(stage.Folder, "IMG_0001.JPG"), 3000, 2000);
                 EOSCamera cam = stage.Connect();
                 EOSItem item = stage.Item(stage.Database(), "IMG_0001.JPG");
-                Stage.Ok(cam.downloadMPF(item, true, null, null));
+                int last = 0;
+                Stage.Ok(cam.downloadMPF(item, true, null, p => last = p));
                 Size size = Jpeg(item.getMpfPath());
                 Assert.InRange(Math.Max(size.Width, size.Height), 1, 1920);
+                Assert.Equal(100, last);
             }
         }
 
