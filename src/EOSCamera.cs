@@ -1793,21 +1793,19 @@ namespace com.selnevel.eos {
                             EOSItemDatabase oldDB = mCameraItemDatabase;
                             
                             mCameraItemDatabase = new EOSItemDatabase(targetStorageInfo, info);
-                            // When a database already existed, the new list starts from the old
-                            // items. New items are appended only if their hash code matches one
-                            // already held.
+                            // When a database already existed, the new list holds the listed
+                            // items, each one whose hash code matches an item already held being
+                            // replaced by that held item.
                             if (oldDB != null) {
                                 //ハッシュコード一致時に、アイテムを引き継ぐ
                                 Dictionary<int, EOSItem> duplicateHash = new Dictionary<int, EOSItem>();
                                 List<EOSItem> targetList = new List<EOSItem>();
-                                targetList.AddRange(oldDB.getItemList());
-                                foreach (EOSItem item in targetList) {
+                                foreach (EOSItem item in oldDB.getItemList()) {
                                     duplicateHash[item.hashCode()] = item;
                                 }
                                 foreach (EOSItem item2 in cmdWrk.getItemList()) {
-                                    if (duplicateHash.ContainsKey(item2.hashCode())) {
-                                        targetList.Add(item2);
-                                    }
+                                    EOSItem heldItem;
+                                    targetList.Add(duplicateHash.TryGetValue(item2.hashCode(), out heldItem) ? heldItem : item2);
                                 }
                                 mCameraItemDatabase.setItems(targetList);
                             } else {
@@ -2518,9 +2516,10 @@ namespace com.selnevel.eos {
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
             } finally {
-                // The flag is cleared in finally whenever the error is not 0x1000020C. A rejected
-                // duplicate call therefore leaves the first call's flag alone.
-                if (error.ErrorID != 0x1000020C && inItem != null) inItem.setDleteRequest(false);
+                // The flag is cleared in finally whenever the error is not 0x1000020C, except for a
+                // posted delete, whose completion clears it on failure. A rejected duplicate call
+                // therefore leaves the first call's flag alone.
+                if (error.ErrorID != 0x1000020C && inItem != null && (execSync || error.ErrorID != 0)) inItem.setDleteRequest(false);
             }
             
             return error;
@@ -3023,7 +3022,7 @@ namespace com.selnevel.eos {
                         EDSDK.USBDeviceInfo usbinfo = null;
                         err = EDSDK.EdsGetUSBDeviceInfo(camera, out usbinfo);
 
-                        if (err == 0) {
+                        if (err == 0 && mProductId != null) {
                             if (usbinfo.mProductId == int.Parse(mProductId)) {
                                 break;
                             }
@@ -3121,7 +3120,7 @@ namespace com.selnevel.eos {
                 error = EOSError.UNKNOWNERROR;
                 disconnect();
             } finally {
-
+                if (devlist != EDSDK.OBJ_NULL) EDSDK.EdsRelease(devlist);
             }
 
             // Cleared on every failed attempt, so no stale handle survives.
@@ -3135,9 +3134,10 @@ namespace com.selnevel.eos {
          */
         public void disconnect() {
 
-            // Does nothing when not connected. The handlers are detached before the session
-            // closes, so no callback runs against a released camera.
-            if (!mIsConnected) return;
+            // Does nothing when not connected and no camera is held; a connect that failed after
+            // finding its camera holds it. The handlers are detached before the session closes,
+            // so no callback runs against a released camera.
+            if (!mIsConnected && mCameraRef == EDSDK.OBJ_NULL) return;
 
             try 
             {
@@ -3447,11 +3447,11 @@ namespace com.selnevel.eos {
                     // The list is capped at NumElements entries even if PropDesc holds more.
                     foreach (int data in inPropertyDesc.PropDesc)
                     {
-                        availList.Add(new EOSData.EOSMovieParam(data));
                         if (inPropertyDesc.NumElements <= availList.Count)
                         {
                             break;
                         }
+                        availList.Add(new EOSData.EOSMovieParam(data));
                     }
 
                     property.setAvailList(availList);

@@ -101,9 +101,9 @@ namespace com.selnevel.eos
 					for (int j = 0; isPaired && j < 16; j++)
 						isPaired = (ba[j] == deviceInfo.mInitiatorUUID[j]);
 				}
-				// The stored flag is true when the GUIDs differ, meaning the camera still needs
-				// pairing.
-				info["EOS_DETECT_CAMERA_PAREING"] = !isPaired;
+				// The stored flag is true when the GUIDs match, meaning the camera is already
+				// paired.
+				info["EOS_DETECT_CAMERA_PAREING"] = isPaired;
 			}
 			return info;
 		}
@@ -178,7 +178,8 @@ namespace com.selnevel.eos
 						info = getUPnPConnectionInfoFromCamera(camera);
 
 						//Check if the search is MACAddress
-						if (mCameraIdentifier.Equals(info["EOS_DETECT_CAMERA_MAC_ADDRESS"]))
+						// A camera whose info could not be read has no address and is passed over.
+						if (info.ContainsKey("EOS_DETECT_CAMERA_MAC_ADDRESS") && mCameraIdentifier.Equals(info["EOS_DETECT_CAMERA_MAC_ADDRESS"]))
 						{
 
 							// The matching camera reference is kept without being released; it is

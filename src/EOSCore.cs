@@ -725,9 +725,9 @@ namespace com.selnevel.eos
                     for (int i = 0; result && i < 16; i++)
                         result = initiateByte[i] == m_upnp.mInitiatorUUID[i];
                 }
-                // The flag is the negation of the match, so it is true when the camera's initiator
-                // UUID differs from this client's GUID.
-                retList[EOS_DETECT_CAMERA_PAREING] = !result;
+                // The flag is the match, so it is true when the camera's initiator UUID is this
+                // client's GUID.
+                retList[EOS_DETECT_CAMERA_PAREING] = result;
             }
 
             return retList;
@@ -794,13 +794,11 @@ namespace com.selnevel.eos
             {
                 XmlSerializer serializer = new XmlSerializer(typeof(SDKSetting));
                 // A missing, unreadable or malformed file ends in the empty catch and yields null,
-                // which triggers a new GUID.
-                StreamReader sr = new StreamReader(SDKSetting.FilePath, System.Text.Encoding.UTF8);
-                if (sr != null)
+                // which triggers a new GUID; the file is closed either way.
+                using (StreamReader sr = new StreamReader(SDKSetting.FilePath, System.Text.Encoding.UTF8))
                 {
                     SDKSetting info = (SDKSetting)serializer.Deserialize(sr);
                     lInitiatorGUID = info.InitiatorGUID;
-                    sr.Close();
                 }
             }
             catch (Exception)
@@ -1295,6 +1293,7 @@ namespace com.selnevel.eos
                                                 lUPnPDeviceInfo.mIPAddress = inIPAddress;
                                                 lUPnPDeviceInfo.mMacAddress = inMacAddress;
                                                 lUPnPDeviceInfo.mFriendlyName = inCameraName;
+                                                lUPnPDeviceInfo.mNickName = inNickName;
                                                 lErr = EDSDK.EdsSetUPnPDeviceInfo(camera, lUPnPDeviceInfo);
                                             }
                                         }

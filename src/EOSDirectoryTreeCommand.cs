@@ -196,7 +196,7 @@ namespace com.selnevel.eos
 								storageID = 0;
 								EDSDK.EdsVolumeInfo volumeInfo;
 								if (EDSDK.EdsGetVolumeInfo (volRef, out volumeInfo) == EDSDK.EDS_ERR_OK) {
-									storageID = ((EDSDK.VolumeInfo)container.Object).mStorageID;
+									storageID = new EDSDK.VolumeInfo(volumeInfo).mStorageID;
 								}
 								err = getDirectoryTree(volRef, volRef, storageID, itemList);
 								EDSDK.EdsRelease (volRef);
@@ -214,6 +214,11 @@ namespace com.selnevel.eos
 							if (currentRef == EDSDK.OBJ_NULL) {
 								currentRef = mTargetItem;
 							} else {
+								// The climb's own reference to the level below is dropped; the
+								// target item's reference belongs to the command and stays.
+								if (currentRef != mTargetItem) {
+									EDSDK.EdsRelease (currentRef);
+								}
 								currentRef = parentRef;
 								// The parent ref becomes the current ref, so one reference is
 								// added before the parent's own is dropped.
@@ -227,6 +232,8 @@ namespace com.selnevel.eos
 						if (err == EDSDK.EDS_ERR_OK) {
 							mTargetVolume = currentRef;
 							EDSDK.EdsRetain (mTargetVolume);
+							// The last parent reached is the camera itself.
+							EDSDK.EdsRelease (parentRef);
 						}
 						// Releases the climb's own reference; the target item's reference belongs
 						// to the command and stays.
@@ -246,7 +253,9 @@ namespace com.selnevel.eos
 					
 					if (mTargetVolume != EDSDK.OBJ_NULL) {
 						EDSDK.EdsVolumeInfo volumeInfo;
-						EDSDK.EdsGetVolumeInfo (mTargetVolume, out volumeInfo);
+						if (EDSDK.EdsGetVolumeInfo (mTargetVolume, out volumeInfo) == EDSDK.EDS_ERR_OK) {
+							storageID = new EDSDK.VolumeInfo(volumeInfo).mStorageID;
+						}
 					}
 					
 					if (mTargetItem == EDSDK.OBJ_NULL) {

@@ -74,9 +74,7 @@ class EOSException : System.SystemException {
     /// </summary>
     /// <param name="inSDKError"> SDK error code </param>
     internal static void throwIfSDKError_(int inSDKError) {
-        // Every nonzero SDK result is wrapped with the internal type, so type checks cannot tell
-        // SDK codes from library codes.
-        if (inSDKError != EOSError.EOS_ERR_OK) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_INTERNAL, inSDKError));
+        if (inSDKError != EOSError.EOS_ERR_OK) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, inSDKError));
     }
 
     /// <summary>

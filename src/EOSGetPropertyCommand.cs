@@ -417,12 +417,14 @@ namespace com.selnevel.eos {
 		/// 実行処理
 		/// </summary>
 		public override void executeCommand() {
+			IntPtr dataAddr = IntPtr.Zero;
+			IntPtr works = IntPtr.Zero;
 			try {
 				// The buffer has a fixed size of 10000 bytes, and the SDK writes the actual data
 				// length into works.
 				int len = 10000;
-				IntPtr dataAddr = Marshal.AllocHGlobal(len);
-				IntPtr works = Marshal.AllocHGlobal(4);
+				dataAddr = Marshal.AllocHGlobal(len);
+				works = Marshal.AllocHGlobal(4);
 				
 				int err = EDSDK.EdsGetWftData(this.mCamera.getCameraRef(), this.mNumber, works, dataAddr);
 				EOSException.throwIfSDKError_(err);
@@ -436,14 +438,16 @@ namespace com.selnevel.eos {
 				this.wftData = new byte[sizeValue];
 				
 				Marshal.Copy(dataAddr, wftData, 0, sizeValue);
-				Marshal.FreeHGlobal(dataAddr);
-				Marshal.FreeHGlobal(works);
 			}
 			catch (EOSException e) {
 				this.mError = e.Error;
 			}
 			catch (Exception) {
 				this.mError = EOSError.UNKNOWNERROR;
+			}
+			finally {
+				Marshal.FreeHGlobal(dataAddr);
+				Marshal.FreeHGlobal(works);
 			}
 		}
 	}

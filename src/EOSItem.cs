@@ -30,7 +30,7 @@ namespace com.selnevel.eos
         public const int EOS_ITEM_ATTRIBUTE_SYSTEM = 4;
     
         /** File that is new since the last transfer attribute. */
-        public const int EOS_ITEM_ATTRIBUTE_ARCHIVE = 20;
+        public const int EOS_ITEM_ATTRIBUTE_ARCHIVE = 0x20;
 
         /** Type. */
     

@@ -936,9 +936,8 @@ namespace com.selnevel.eos
                 {
                     if (item.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_NONE)
                     {
-                        // These top-level system folders are never listed as user folders. addItem
-                        // filters only DCIM and MISC, so a folder added incrementally can slip
-                        // through where a full rebuild would exclude it.
+                        // These top-level system folders are never listed as user folders, here or
+                        // in addItem.
                         if (item.getItemName() != "DCIM" && item.getItemName() != "MISC" && item.getItemName() != "EOSMISC" && item.getItemName() != "MUSIC")
                         {
                             mTargetStorageFolderList.Add(item);
@@ -947,10 +946,9 @@ namespace com.selnevel.eos
                     else
                     {
                         string suffix = EOSItem.getSuffix(item.getItemName());
-                        // MRK and FI2 side files are never listed. addItem excludes only MRK and
-                        // also tolerates a null suffix, while this path would throw on a null
-                        // suffix.
-                        if (!suffix.ToUpper().Equals("MRK".ToUpper()) && !suffix.ToUpper().Equals("FI2".ToUpper()))
+                        // MRK and FI2 side files and files without an extension are never listed,
+                        // here or in addItem.
+                        if (suffix != null && !suffix.ToUpper().Equals("MRK".ToUpper()) && !suffix.ToUpper().Equals("FI2".ToUpper()))
                         {
                             appendStorageItemList(item);
                         }
@@ -1615,17 +1613,17 @@ namespace com.selnevel.eos
             // Clear the cache
             clearCache();
 
-            // Only mItemList is locked. The target lists are rebuilt outside the lock, so readers
-            // of those lists are not synchronized with this rebuild.
+            // The target lists are rebuilt under the same lock, so a reader that takes it sees
+            // the old lists or the new ones whole.
             lock (mItemList)
             {
                 mItemList.Clear();
                 // Set the items in the parameters only
                 if (inItemList != null)
                     mItemList.AddRange(inItemList);
-            }
 
-            updateDatabaseItems();
+                updateDatabaseItems();
+            }
         }
 
 
@@ -1655,7 +1653,7 @@ namespace com.selnevel.eos
             {
                 if (inItem.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_NONE)
                 {
-                    if (!inItem.getItemName().Equals("DCIM") && !inItem.getItemName().Equals("MISC"))
+                    if (!inItem.getItemName().Equals("DCIM") && !inItem.getItemName().Equals("MISC") && !inItem.getItemName().Equals("EOSMISC") && !inItem.getItemName().Equals("MUSIC"))
                     {
                         mTargetStorageFolderList.Add(inItem);
                     }
@@ -1663,7 +1661,7 @@ namespace com.selnevel.eos
                 else
                 {
                     string suffix = EOSItem.getSuffix(inItem.getItemName());
-                    if (suffix != null && !suffix.ToUpper().Equals("MRK".ToUpper()))
+                    if (suffix != null && !suffix.ToUpper().Equals("MRK".ToUpper()) && !suffix.ToUpper().Equals("FI2".ToUpper()))
                     {
                         appendStorageItemList(inItem);
                     }

@@ -23,14 +23,12 @@ namespace com.selnevel.eos
 
 				if (mParameter == 0)
 				{
-					EDSDK.EdsSendCommand(mCamera.getCameraRef(), 264, 0);
+					err = EDSDK.EdsSendCommand(mCamera.getCameraRef(), 264, 0);
 				}
 				else
 				{
-					EDSDK.EdsSendCommand(mCamera.getCameraRef(), 263, 0);
+					err = EDSDK.EdsSendCommand(mCamera.getCameraRef(), 263, 0);
 				}
-				// err is never updated from the SDK calls above, so this check always passes and
-				// SDK failures are not reported.
 				EOSException.throwIfSDKError_(err);
 			}
 			catch (EOSException sn2)

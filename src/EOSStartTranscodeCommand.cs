@@ -39,6 +39,7 @@ namespace com.selnevel.eos
 				{
 					EDSDK.EdsDirectoryItemInfo dirItemInfo;
 					err = EDSDK.EdsGetDirectoryItemInfo(dirItemRef, out dirItemInfo);
+					if (err != EDSDK.EDS_ERR_OK) EDSDK.EdsRelease(dirItemRef);
 					EOSException.throwIfSDKError_(err);
 
 					EDSDK.DirectoryItemInfo tmp = new EDSDK.DirectoryItemInfo(dirItemInfo);

@@ -41,18 +41,18 @@ namespace com.selnevel.eos
 		}
 
 		[DllImport("MyUtilLibSDK.dll", EntryPoint = "tjDecompressHeaderJNI")]
-		public static extern int tjDecompressHeaderJNI(byte[] inbuffer, int inJpegSize, object outWidth, object outHeight);
+		public static extern int tjDecompressHeaderJNI(byte[] inbuffer, int inJpegSize, out int outWidth, out int outHeight);
 
 		[DllImport("MyUtilLibSDK.dll")]
 		public static extern int tjDecompressJNI(byte[] inbuffer, int inJpegSize, Bitmap outBitmap);
 
 		/// <summary>
-		/// The width and height come back through the object arguments; the return value is the
+		/// The width and height come back through the out arguments; the return value is the
 		/// native call's result.
 		/// </summary>
-		public static int tjDecompressHeader(byte[] inbuffer, int inJpegSize, object outWidth, object outHeight)
+		public static int tjDecompressHeader(byte[] inbuffer, int inJpegSize, out int outWidth, out int outHeight)
 		{
-			return tjDecompressHeaderJNI(inbuffer, inJpegSize, outWidth, outHeight);
+			return tjDecompressHeaderJNI(inbuffer, inJpegSize, out outWidth, out outHeight);
 		}
 		public static int tjDecompress(byte[] inbuffer, int inJpegSize, Bitmap outBitmap)
 		{

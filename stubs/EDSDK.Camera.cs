@@ -247,7 +247,8 @@ namespace com.selnevel.eos
 					sFocused = false;
 					break;
 				case 263: // still/movie switch on
-				case 264: // and off
+				case 264: // and off, refused while a movie is recorded
+					if ((int)sProperties[PropID_Record] != 0) return ERR_DEVICE_BUSY;
 					sMovieMode = inCommand == 263;
 					break;
 				case 269: // power zoom

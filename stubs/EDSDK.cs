@@ -19,6 +19,7 @@ namespace com.selnevel.eos
 		// Other results this stand-in gives.
 		private const int ERR_NOT_SUPPORTED = 0x7;
 		private const int ERR_DEVICE_NOT_FOUND = 0x80;
+		private const int ERR_DEVICE_BUSY = 0x81;
 		private const int ERR_FILE_IO = 0x20;
 		private const int ERR_FILE_FORMAT_UNRECOGNIZED = 0x2C;
 		private const int ERR_PROPERTIES_UNAVAILABLE = 0x50;
@@ -618,6 +619,7 @@ namespace com.selnevel.eos
 			cam.mUPnP.mIPAddress = inInfo.mIPAddress;
 			cam.mUPnP.mMacAddress = inInfo.mMacAddress;
 			cam.mUPnP.mFriendlyName = inInfo.mFriendlyName;
+			cam.mUPnP.mNickName = inInfo.mNickName;
 			return EDS_ERR_OK;
 		}
 

@@ -136,9 +136,24 @@ namespace com.selnevel.eos.tests
                 Stage.Ok(camera.shooting(EOSCamera.EOSShootType.EOS_SHOOT_TYPE_COMPLETELY, true, true, null));
                 EOSItem shot = (EOSItem)stage.WaitFor(ID.EOS_EVENT_ITEM_ADDED);
                 Assert.Equal("IMG_0002.JPG", shot.getItemName());
+                Assert.Equal(0x00010001, shot.getStorageId());
                 using (Image picture = Image.FromFile(Path.Combine(stage.Folder, "IMG_0002.JPG")))
                     Assert.Equal(ImageFormat.Jpeg.Guid, picture.RawFormat.Guid);
                 Assert.Equal(2, camera.getCameraItemDatabase().getItemListFolder("100TEST").Count);
+            }
+        }
+
+        [Fact]
+        public void AShotBeforeTheDatabaseIsKeptOnceBesideTheCard()
+        {
+            using (Stage stage = new Stage("IMG_0001.JPG"))
+            {
+                EOSCamera camera = stage.Connect();
+                Stage.Ok(camera.shooting(EOSCamera.EOSShootType.EOS_SHOOT_TYPE_COMPLETELY, true, true, null));
+                EOSItem shot = (EOSItem)stage.WaitFor(ID.EOS_EVENT_ITEM_ADDED);
+                List<EOSItem> items = stage.Database().getItemListFolder("100TEST");
+                Assert.Equal(new[] { "IMG_0001.JPG", "IMG_0002.JPG" }, items.Select(i => i.getItemName()).OrderBy(n => n));
+                Assert.Contains(shot, items);
             }
         }
 
@@ -164,6 +179,10 @@ namespace com.selnevel.eos.tests
                 EOSCamera camera = stage.Connect();
                 Stage.Ok(camera.driveLens(0x8000, 3, true, null));
                 Stage.Ok(camera.movieSw(true, true, null));
+                Stage.Ok(camera.record(EOSCamera.EOS_RECORD_TYPE_RECORDING, true, null));
+                EOSError busy = camera.movieSw(false, true, null);
+                Assert.Equal(EOSError.EOS_ERR_DEVICE_BUSY, busy.ErrorID);
+                Assert.Equal(EOSError.ErrorType.EOS_ERR_TYPE_SDK, busy.getErrorType());
                 Stage.Ok(camera.saveTo(2, true, null));
                 Stage.Ok(camera.drivePowerZoom(1, true, null));
                 int status = EOSData.EOS_POWERZOOM_STATUS_MASK_ENABLE | EOSData.EOS_POWERZOOM_STATUS_MASK_DRIVING;

@@ -71,6 +71,8 @@ namespace com.selnevel.eos.tests
         {
             using (Stage stage = new Stage("IMG_0001.JPG", "IMG_0002.JPG", "MVI_0003.MOV"))
             {
+                // A file without an extension is not listed, and the others still are.
+                File.WriteAllText(Path.Combine(stage.Folder, "NOTES"), "notes");
                 DateTime date = new DateTime(2021, 7, 15, 12, 30, 5, DateTimeKind.Utc);
                 foreach (string file in Directory.GetFiles(stage.Folder)) File.SetLastWriteTimeUtc(file, date);
                 stage.Connect();
@@ -81,6 +83,7 @@ namespace com.selnevel.eos.tests
                 {
                     Assert.Equal(new FileInfo(Path.Combine(stage.Folder, item.getItemName())).Length, item.getImageSize());
                     Assert.Equal(date, item.getShootingDate().ToUniversalTime());
+                    Assert.Equal(0x00010001, item.getStorageId());
                 }
                 EOSItemDatabase.EOSFolderInfo folder = (EOSItemDatabase.EOSFolderInfo)Assert.Single(
                     db.getDatabaseInfo(EOSItemDatabase.DatabaseInfoType.EOS_DATABASE_INFO_DIRECTORY, Order.EOS_ORDER_LOW_TO_HIGH).getInfoList());
