@@ -160,7 +160,6 @@ namespace com.selnevel.eos
 
 		public override void executeCommand() {
 			List<EOSItem> itemList = new List<EOSItem>();
-			EDSDK.ObjectContainer container = new EDSDK.ObjectContainer();
 			int err = (int)EDSDK.EDS_ERR_OK;
 			int volumeCount = 0;
 			IntPtr catalogRef = EDSDK.OBJ_NULL;
