@@ -59,7 +59,7 @@ namespace com.selnevel.eos
 			{
                 // On the synchronous path the camera is told of a failed command on the calling
                 // thread, after the completion handler has already run in the base call.
-                if (0 != (int)mError.ErrorID)
+                if (0 != mError.ErrorID)
                 {
                     if (mCamera != null)
                         mCamera.notifyCommandError(mError, this);
@@ -67,7 +67,7 @@ namespace com.selnevel.eos
 			}
 			else
 			{
-                if (0 != (int)mError.ErrorID)
+                if (0 != mError.ErrorID)
                 {
                     if (mCamera != null)
                     {

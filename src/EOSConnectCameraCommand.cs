@@ -95,11 +95,11 @@ namespace com.selnevel.eos
 				if (!EOSCore.isSupportOldInitiatorGUID(deviceInfo.mInitiatorUUID, mInitiatorGUID))
 				{
 					//Compare the initiator GUID registered at the camera with the current one
-					byte[] ba = EOSCore.getGUIDStringToByteArray(mInitiatorGUID);
+					byte[] baInitiatorGUID = EOSCore.getGUIDStringToByteArray(mInitiatorGUID);
 					// The 16 bytes of the GUID are compared byte by byte; the loop stops at the
 					// first difference.
 					for (int j = 0; isPaired && j < 16; j++)
-						isPaired = (ba[j] == deviceInfo.mInitiatorUUID[j]);
+						isPaired = (baInitiatorGUID[j] == deviceInfo.mInitiatorUUID[j]);
 				}
 				// The stored flag is true when the GUIDs match, meaning the camera is already
 				// paired.
@@ -121,10 +121,10 @@ namespace com.selnevel.eos
 				// each UPnP camera.
 				if (mCameraIdentifier.Contains("USBID:"))
 				{
-                    string[] strWork = mCameraIdentifier.Split(new char[] { ':' });
-                    if (2 <= strWork.Length)
+                    string[] identifierParts = mCameraIdentifier.Split(new char[] { ':' });
+                    if (2 <= identifierParts.Length)
                     {
-                        string usbPath = strWork[1];
+                        string usbPath = identifierParts[1];
 						System.Collections.Generic.Dictionary<string, System.Object> info = new System.Collections.Generic.Dictionary<string, System.Object>();
 
 						EDSDK.USBDeviceInfo usbDeviceInfo = EOSCore.getInstance().getUSBDeviceInfo(usbPath);
@@ -151,7 +151,7 @@ namespace com.selnevel.eos
 
 						//EOSCamera instance generation
 						mConnectedCamera = new EOSCamera(info);
-						EOSException.throwIf_((0 != (int)mConnectedCamera.connect().ErrorID), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000102));
+						EOSException.throwIf_((0 != mConnectedCamera.connect().ErrorID), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_CAMERA_CONNECTION));
                  }
 				}
 				else
@@ -196,7 +196,7 @@ namespace com.selnevel.eos
 
 					//UPnP release camera list
 					EDSDK.EdsRelease(upnpCameraList);
-					EOSException.throwIf_((camera == EDSDK.OBJ_NULL), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000103));
+					EOSException.throwIf_((camera == EDSDK.OBJ_NULL), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_CAMERA_PARAMETER));
 
 					EDSDK.UPnPDeviceInfo deviceInfo = null;
 					err = EDSDK.EdsGetUPnPDeviceInfo(camera, out deviceInfo);
@@ -212,27 +212,27 @@ namespace com.selnevel.eos
 					else
 					{
 						int isSupport = 0;
-						err = EDSDK.EdsIsSupportCamera((int)deviceInfo.mUsbId, out isSupport);
+						err = EDSDK.EdsIsSupportCamera(deviceInfo.mUsbId, out isSupport);
 						EOSException.throwIfSDKError_(err);
 						// The SDK answers the USB ID it supports, as EOSCore.IsSupportCamera reads it.
-						isSupport = (isSupport == (int)deviceInfo.mUsbId) ? 1 : 0;
+						isSupport = (isSupport == deviceInfo.mUsbId) ? 1 : 0;
 						// A non-zero ignore flag forces the camera to be treated as supported.
 						isSupport = (mIgnoreSupportCamera != 0 ? 1 : isSupport);
-						EOSException.throwIf_((isSupport != 1), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000104));
+						EOSException.throwIf_((isSupport != 1), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NOTSUPPORT_CAMERA_CONNECTION));
 					}
 
 					//Pairing Procedure
 					byte[] baInitiatorGUID = EOSCore.getGUIDStringToByteArray(mInitiatorGUID);
 					err = EDSDK.EdsPairingUPnPCamera(camera, mMobileDevName, baInitiatorGUID);
 					// A pairing failure reports the same error code as a camera that is not found.
-					EOSException.throwIf_((err != 0), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000103));
+					EOSException.throwIf_((err != 0), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_CAMERA_PARAMETER));
 
 					//After the end of the Pairing principle to release the camera
 					EDSDK.EdsRelease(camera);
 
 					//EOSCamera instance generation
 					mConnectedCamera = new EOSCamera(info);
-					EOSException.throwIf_((0 != (int)mConnectedCamera.connect().ErrorID), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000102));
+					EOSException.throwIf_((0 != mConnectedCamera.connect().ErrorID), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_CAMERA_CONNECTION));
 				}
 			}
 			catch (EOSException eose) {
@@ -241,7 +241,6 @@ namespace com.selnevel.eos
 			catch (Exception) {
 				mError = EOSError.UNKNOWNERROR;
 			}
-			return;
 		}
 	}
 }
