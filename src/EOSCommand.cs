@@ -150,7 +150,7 @@ namespace com.selnevel.eos
 
 			// Commands wrapping a runnable get level 2, so when posted they go ahead of any queued
 			// command with a higher level.
-			mLevel = 2;
+			mLevel = (int)EOS_CommandLevel.Normal;
 			mRunnable = inRunnable;
 		}
 
@@ -225,10 +225,7 @@ namespace com.selnevel.eos
 		{
 			// When WaitUntilDone is set the handler is not called here at all, so in that case the
 			// caller has to deliver completion itself.
-			if (WaitUntilDone)
-			{
-			}
-			else
+			if (!WaitUntilDone)
 			{
 				mCompletion(this);
 			}

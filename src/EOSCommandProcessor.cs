@@ -150,21 +150,15 @@ namespace com.selnevel.eos
 			{
 				lock (mQueue)
 				{
-					try
+					foreach (EOSCommand command in mQueue)
 					{
-						foreach (EOSCommand command in mQueue)
+						// Only the first queued SetPropertyCommand is compared, because the
+						// loop breaks at the first match of the ID.
+						if (command.mCommandID == inCommand.mCommandID)
 						{
-							// Only the first queued SetPropertyCommand is compared, because the
-							// loop breaks at the first match of the ID.
-							if (command.mCommandID == inCommand.mCommandID)
-							{
-								if (((EOSSetPropertyCommand)command).PropertyID == ((EOSSetPropertyCommand)inCommand).PropertyID) ret = true;
-								break;
-							}
+							if (((EOSSetPropertyCommand)command).PropertyID == ((EOSSetPropertyCommand)inCommand).PropertyID) ret = true;
+							break;
 						}
-					}
-					finally
-					{
 					}
 				}
 			}
@@ -198,7 +192,6 @@ namespace com.selnevel.eos
 								if (inMaxQueueSize < cnt)
 								{
 									mQueue.Remove(item);
-									item = null;
 									// The index steps back after a removal so the element that
 									// shifted into slot i is still checked.
 									i--;
@@ -214,7 +207,6 @@ namespace com.selnevel.eos
 							if (item.mCommandID == inCommandSet)
 							{
 								mQueue.Remove(item);
-								item = null;
 								i--;
 							}
 						}
@@ -389,7 +381,7 @@ namespace com.selnevel.eos
 						inCommand.execute();
 						if (!inCommand.Concurrent)
 						{
-							long now = (DateTimeOffset.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000; //10m秒
+							long start = DateTimeOffset.Now.ToUnixTimeMilliseconds();
 							while ((mCurrentCommand != null) && isContinue && !isWaitUntilDone)
 							{
 								if (mCurrentCommand.WaitUntilDone)
@@ -410,8 +402,8 @@ namespace com.selnevel.eos
 								{
 									// Milliseconds since the start are turned into whole seconds;
 									// off the main thread the wait ends after 2 seconds.
-									long sa = ((DateTimeOffset.Now.ToUniversalTime().Ticks - 621355968000000000) / 10000 - now) / 1000; //Convert to seconds
-									if (2 <= sa)
+									long elapsedSeconds = (DateTimeOffset.Now.ToUnixTimeMilliseconds() - start) / 1000;
+									if (2 <= elapsedSeconds)
 									{
 										isContinue = false;
 									}
@@ -491,7 +483,6 @@ namespace com.selnevel.eos
 				if (cmd != null)
 				{
 					cmd.execute();
-					cmd = null;
 				}
 				else
 				{

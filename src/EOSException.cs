@@ -37,36 +37,36 @@ class EOSException : System.SystemException {
     /// To argument judgment condition, and to satisfy the condition to initialize the exception class error type of SDK
     /// And error code if you are in the error EOS_ERR_UNKNOWN
     /// </summary>
-    /// <param name="b"> Conditional </param>
-    internal static void throwIf_(bool b)
+    /// <param name="inCondition"> Conditional </param>
+    internal static void throwIf_(bool inCondition)
     {
-        if (b) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_UNKNOWN));
+        if (inCondition) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_UNKNOWN));
     }
 
     /// <summary>
     /// To argument judgment condition, and if the condition is satisfied throws an exception with the EOSError of the argument
     /// </summary>
-    /// <param name="b"> Conditional </param>
+    /// <param name="inCondition"> Conditional </param>
     /// <param name="inEOSError"> Instance of bug information </param>
-    internal static void throwIf_(bool b, EOSError inEOSError) {
-        if (b) throw new EOSException(inEOSError);
+    internal static void throwIf_(bool inCondition, EOSError inEOSError) {
+        if (inCondition) throw new EOSException(inEOSError);
     }
 
     /// <summary>
     /// For arguments judge null, null If the conditions that initializes class with Exception error type of SDK error code EOS_ERR_MEM_ALLOC_FAILED
     /// </summary>
-    /// <param name="o"> object </param>
-    internal static void throwIfNull_(object o) {
+    /// <param name="inObject"> object </param>
+    internal static void throwIfNull_(object inObject) {
         // A null object is reported as a memory allocation failure, not a null argument.
-        if (o == null) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_MEM_ALLOC_FAILED));
+        if (inObject == null) throw new EOSException(new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_MEM_ALLOC_FAILED));
     }
 
     /// <summary>
     /// object Arguments and the instance of EOSError is determined null, null If the conditions that initializes an instance of the EOSException class for the instance of EOSError
     /// </summary>
     /// <param name="inEOSError"> Instance of bug information </param>
-    internal static void throwIfNull_(object o, EOSError inEOSError) {
-        if (o == null) throw new EOSException(inEOSError);
+    internal static void throwIfNull_(object inObject, EOSError inEOSError) {
+        if (inObject == null) throw new EOSException(inEOSError);
     }
 
     /// <summary>

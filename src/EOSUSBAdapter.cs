@@ -51,8 +51,7 @@ namespace com.selnevel.eos
 
 		public virtual int openUsbDevice(string inProductId)
 		{
-			int err = EDSDK.EDS_ERR_OK;
-			return err;
+			return EDSDK.EDS_ERR_OK;
 		}
 
 		/// <summary>
@@ -96,8 +95,7 @@ namespace com.selnevel.eos
 
 			public virtual int openEOSDevice()
 			{
-				int err = EDSDK.EDS_ERR_OK;
-				return err;
+				return EDSDK.EDS_ERR_OK;
 			}
 
 			internal virtual void closeConnectEOSDevice()
@@ -108,14 +106,12 @@ namespace com.selnevel.eos
 
 			public virtual int sendDataUSB(int inSize, sbyte[] inData, int inTimeout)
 			{
-				int err = EDSDK.EDS_ERR_INTERNAL_ERROR;
-				return err;
+				return EDSDK.EDS_ERR_INTERNAL_ERROR;
 			}
 
 			public virtual int readDataUSB(int inDeviceCode, int inDataSize, int inTimeout)
 			{
-				int err = EDSDK.EDS_ERR_INTERNAL_ERROR;
-				return err;
+				return EDSDK.EDS_ERR_INTERNAL_ERROR;
 			}
 		}
 	}
