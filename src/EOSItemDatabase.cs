@@ -891,7 +891,7 @@ namespace com.selnevel.eos
                                 // When the earlier item is not a JPEG, it is treated as the RAW
                                 // half of the pair. The new item takes it as its group item and
                                 // replaces it in the list, so the pair shows as a single entry.
-                                if (!extension.ToUpper().Equals(".jpg".ToUpper()))
+                                if (!extension.ToUpper().Equals(".JPG"))
                                 {
                                     inItem.setGroupItem(lastItem);
                                     mTargetStorageItemList.RemoveAt(mTargetStorageItemList.Count - 1);
@@ -948,7 +948,7 @@ namespace com.selnevel.eos
                         string suffix = EOSItem.getSuffix(item.getItemName());
                         // MRK and FI2 side files and files without an extension are never listed,
                         // here or in addItem.
-                        if (suffix != null && !suffix.ToUpper().Equals("MRK".ToUpper()) && !suffix.ToUpper().Equals("FI2".ToUpper()))
+                        if (suffix != null && !suffix.ToUpper().Equals("MRK") && !suffix.ToUpper().Equals("FI2"))
                         {
                             appendStorageItemList(item);
                         }
@@ -981,7 +981,7 @@ namespace com.selnevel.eos
                     EOSException.throwIf_(!camera.isConnected(), EOSError.NOTCONNECTEDERROR);
                     // When the call cannot be posted, the error is returned at once. Success only
                     // means the command was posted, not that the tree was read.
-                    EOSException.throwIfNull_(inTargetStorage, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000301));
+                    EOSException.throwIfNull_(inTargetStorage, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_OPERATED_NOT_EXIST_TARGET));
 
                     /* Create a command */
                     EOSDirectoryTreeCommand command = new EOSDirectoryTreeCommand(camera, inTargetStorage.VolumeRef, EDSDK.OBJ_NULL);
@@ -997,12 +997,12 @@ namespace com.selnevel.eos
                             setItems(commandDirectoryTree.getItemList());
 
                             /* Send the events */
-                            EOSEvent event_info = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_TARGET_CHANGED, this);
-                            EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, commandDirectoryTree.Camera, event_info);
+                            EOSEvent databaseEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_TARGET_CHANGED, this);
+                            EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, commandDirectoryTree.Camera, databaseEvent);
                         }
                     });
 
-                    /* Pulish the command */
+                    /* Publish the command */
                     EOSCommandProcessor.getInstance().postCommand(command);
                 }
                 catch (EOSException e)
@@ -1576,21 +1576,21 @@ namespace com.selnevel.eos
                         mRatingState = RatingState.EOS_RATING_STATE_COMPLETE;
 
                         /* Notify that the rating information is complete */
-                        if ((getFilterNotifyChangeInfo() & 16) != 0)
+                        if ((getFilterNotifyChangeInfo() & EOSEvent.EOS_ITEM_DATABASE_RATING_COMPLETE) != 0)
                         {
                             Dictionary<String, Object> eventInfo = new Dictionary<String, Object>();
                             eventInfo[EOS_ITEM_DATABASE] = this;
-                            eventInfo[EOS_CHANGE_INFO] = 16;
-                            EOSEvent event_info = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, eventInfo);
+                            eventInfo[EOS_CHANGE_INFO] = EOSEvent.EOS_ITEM_DATABASE_RATING_COMPLETE;
+                            EOSEvent databaseEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, eventInfo);
 
                             /* Send the events */
-                            EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, commandCtgInfo.Camera, event_info);
+                            EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, commandCtgInfo.Camera, databaseEvent);
                         }
 
                     }
                 });
 
-                /* Pulish the command */
+                /* Publish the command */
                 EOSCommandProcessor.getInstance().postCommand(command);
             }
             catch (Exception e)
@@ -1661,7 +1661,7 @@ namespace com.selnevel.eos
                 else
                 {
                     string suffix = EOSItem.getSuffix(inItem.getItemName());
-                    if (suffix != null && !suffix.ToUpper().Equals("MRK".ToUpper()) && !suffix.ToUpper().Equals("FI2".ToUpper()))
+                    if (suffix != null && !suffix.ToUpper().Equals("MRK") && !suffix.ToUpper().Equals("FI2"))
                     {
                         appendStorageItemList(inItem);
                     }
@@ -1690,7 +1690,7 @@ namespace com.selnevel.eos
 
             // Show type 1 limits by date, 2 by rating and 3 by an object ID range. Any other value
             // shows every item.
-            if (mShowLimitedInfo.mShowImageType == 1)
+            if (mShowLimitedInfo.mShowImageType == EOSCamera.EOS_SHOW_LIMITED_MODE_DAY)
             {
                 // Both dates are truncated to midnight, so the limit shows items from the camera's
                 // local day onward, whatever the time of shooting.
@@ -1698,17 +1698,17 @@ namespace com.selnevel.eos
                         mShowLimitedInfo.mCameraLocalTime.Year,
                         mShowLimitedInfo.mCameraLocalTime.Month,
                         mShowLimitedInfo.mCameraLocalTime.Day);
-                DateTime tmp = new DateTime(
+                DateTime shootingDay = new DateTime(
                         inItem.getShootingDate().Year,
                         inItem.getShootingDate().Month,
                         inItem.getShootingDate().Day);
 
-                if (tmp.CompareTo(limitedTime) < 0)
+                if (shootingDay.CompareTo(limitedTime) < 0)
                 {
                     return false;
                 }
             }
-            else if (mShowLimitedInfo.mShowImageType == 2)
+            else if (mShowLimitedInfo.mShowImageType == EOSCamera.EOS_SHOW_LIMITED_MODE_RATING)
             {
                 switch (mShowLimitedInfo.mRating)
                 {
@@ -1728,13 +1728,13 @@ namespace com.selnevel.eos
                         break;
                 }
             }
-            else if (mShowLimitedInfo.mShowImageType == 3)
+            else if (mShowLimitedInfo.mShowImageType == EOSCamera.EOS_SHOW_LIMITED_MODE_NUMBER)
             {
                 // The low four bits of the object ID are masked off before the range test, so IDs
                 // 0x25 and 0x2F both compare as 0x20 against the start and end positions.
-                Int32 ObjectID = inItem.getObjectID() & unchecked((int)0xFFFFFFF0);
+                Int32 maskedObjectID = inItem.getObjectID() & unchecked((int)0xFFFFFFF0);
 
-                if (ObjectID < mShowLimitedInfo.mStartImage || ObjectID > mShowLimitedInfo.mEndImage)
+                if (maskedObjectID < mShowLimitedInfo.mStartImage || maskedObjectID > mShowLimitedInfo.mEndImage)
                 {
                     result = false;
                 }
@@ -1752,11 +1752,11 @@ namespace com.selnevel.eos
         {
             EOSItem item = null;
 
-            foreach (EOSItem item1 in mItemList)
+            foreach (EOSItem candidate in mItemList)
             {
-                if (item1.getObjectID() == inObjectID)
+                if (candidate.getObjectID() == inObjectID)
                 {
-                    item = item1;
+                    item = candidate;
                     break;
                 }
             }
@@ -1768,11 +1768,11 @@ namespace com.selnevel.eos
         {
             EOSItem item = null;
 
-            foreach (EOSItem item1 in mItemList)
+            foreach (EOSItem candidate in mItemList)
             {
-                if (item1.getDirectoryItemRef() == inItemRef)
+                if (candidate.getDirectoryItemRef() == inItemRef)
                 {
-                    item = item1;
+                    item = candidate;
                     break;
                 }
             }
@@ -1839,24 +1839,24 @@ namespace com.selnevel.eos
 
         private void collectItems(List<EOSItem> inItems, IntPtr inItemRef)
         {
-            foreach (EOSItem item1 in mItemList)
+            foreach (EOSItem item in mItemList)
             {
                 // Folder and unknown-type children are descended into rather than added, so only
                 // files under the folder, and the entry for the folder itself, are collected.
-                if ((inItemRef == item1.getParentDirectoryItemRef()))
+                if ((inItemRef == item.getParentDirectoryItemRef()))
                 {
-                    if (item1.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_NONE || item1.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_UNKNOWN)
+                    if (item.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_NONE || item.getItemType() == EOSItem.ItemType.EOS_ITEM_TYPE_UNKNOWN)
                     {
-                        collectItems(inItems, item1.getDirectoryItemRef());
+                        collectItems(inItems, item.getDirectoryItemRef());
                     }
                     else
                     {
-                        inItems.Add(item1);
+                        inItems.Add(item);
                     }
                 }
-                if ((inItemRef == item1.getDirectoryItemRef()))
+                if ((inItemRef == item.getDirectoryItemRef()))
                 {
-                    inItems.Add(item1);
+                    inItems.Add(item);
                 }
                 
 
@@ -1870,8 +1870,8 @@ namespace com.selnevel.eos
         {
             List<EOSItem> removeItems = new List<EOSItem>();
 
-            List<EOSItem> bufferItems = new List<EOSItem>();
-            List<EOSItem> primaryItems = new List<EOSItem>();
+            List<EOSItem> matchedItems = new List<EOSItem>();
+            List<EOSItem> newItems = new List<EOSItem>();
 
 
             // On an uninitialized database, every known item is a removal candidate and no new
@@ -1887,7 +1887,7 @@ namespace com.selnevel.eos
 
             foreach (EOSItem srcItem in inItems)
             {
-                bool isAppend = false;
+                bool isMatched = false;
                 foreach (EOSItem dstItem in removeItems)
                 {
                     // Items are matched by item ID, so surviving items keep their identity and
@@ -1899,25 +1899,25 @@ namespace com.selnevel.eos
                         dstItem.setParentDirectoryItemRef(srcItem.getParentDirectoryItemRef());
                         dstItem.setVolumeRef(srcItem.getVolumeRef());
 
-                        bufferItems.Add(dstItem);
+                        matchedItems.Add(dstItem);
 
-                        isAppend = true;
+                        isMatched = true;
                         break;
                     }
                 }
 
                 if (getIsInitialized())
                 {
-                    if (!isAppend)
+                    if (!isMatched)
                     {
-                        primaryItems.Add(srcItem);
+                        newItems.Add(srcItem);
                     }
                 }
             }
 
             // What remains are the items no longer on the card. These are removed from all three
             // lists, and the returned list lets the caller act on them.
-            removeItems.RemoveAll(item => bufferItems.Contains(item));
+            removeItems.RemoveAll(item => matchedItems.Contains(item));
 
             lock (mItemList)
             {
@@ -1936,7 +1936,7 @@ namespace com.selnevel.eos
                 }
             }
 
-            foreach (EOSItem item in primaryItems)
+            foreach (EOSItem item in newItems)
             {
                 // New items go through addItem outside the lock, so pairing and the display limit
                 // apply to them just as they do for incrementally added files.
