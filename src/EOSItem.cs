@@ -347,7 +347,7 @@ namespace com.selnevel.eos
             // Substring throw; the empty catch then leaves mFileNumber at 0 and keeps the type and
             // support already set above.
             try {
-                int num;
+                int fileNumber;
                 if (!inInfo.mIsFolder) {
                     // getSuffix returns null for a name without an extension; ToLower on null then
                     // throws and is swallowed by the catch below, leaving the type UNKNOWN.
@@ -371,15 +371,15 @@ namespace com.selnevel.eos
                     // number, as in IMG_0001.JPG, so a name shorter than eight characters throws
                     // here. Because the size is read after the parse, a failed parse also leaves
                     // mImageSize at 0.
-                    num = int.Parse(this.mItemName.Substring(4, 4));
+                    fileNumber = int.Parse(this.mItemName.Substring(4, 4));
                     this.mImageSize = inInfo.mSize;
                 } else {
                     this.mItemType = EOSItem.ItemType.EOS_ITEM_TYPE_NONE;
                     // Folder numbers come from the first three characters of the folder name.
                     // Folders keep the support state NOT_INIT.
-                    num = int.Parse(this.mItemName.Substring(0, 3));
+                    fileNumber = int.Parse(this.mItemName.Substring(0, 3));
                 }
-                this.mFileNumber = num;
+                this.mFileNumber = fileNumber;
 
             } catch (Exception) {
 
@@ -902,58 +902,54 @@ namespace com.selnevel.eos
             EDSDK.ThumbnailImagePropertyEx info = (EDSDK.ThumbnailImagePropertyEx)inInfo;
 
             if (info != null) {
-                int v = 0;
-                int ex = 0;
+                int numerator = 0;
+                int denominator = 0;
 
                 //Set the Av.
-                v = info.mAvNumerator;
-                ex = info.mAvDenominator;
-                // Both branches format the aperture with two decimals, e.g. 56/10 gives "5.60". A
-                // zero denominator gives infinity or NaN as text rather than an exception, since
-                // the division is done in float.
-                if (((float)v / (float)ex) >= 10) {
-                    setAv(String.Format("{0:f}", (float)v / (float)ex));
-                } else {
-                    setAv(String.Format("{0:f}", (float)v / (float)ex));
-                }
+                numerator = info.mAvNumerator;
+                denominator = info.mAvDenominator;
+                // The aperture is formatted with two decimals, e.g. 56/10 gives "5.60". A zero
+                // denominator gives infinity or NaN as text rather than an exception, since the
+                // division is done in float.
+                setAv(String.Format("{0:f}", (float)numerator / denominator));
                 //set the ISO
                 setISO(String.Format("{0:d}", info.mISO));
 
                 //Set the Tv.
-                v = info.mTvNumerator;
-                ex = info.mTvDenominator;
+                numerator = info.mTvNumerator;
+                denominator = info.mTvDenominator;
                 // Shutter times longer than a quarter second are shown as seconds, e.g. 30/1 gives
                 // "30" and 13/10 gives 1"3. Shorter ones are shown as a fraction, e.g. 1/250 gives
                 // "1/250".
-                if (((float)v / (float)ex) > 0.25f) {
+                if (((float)numerator / denominator) > 0.25f) {
                     // Integer remainder and division here throw DivideByZeroException when the
                     // denominator is 0.
-                    if (v % ex == 0) {
-                        setTv(String.Format("{0:d}", v / ex));
+                    if (numerator % denominator == 0) {
+                        setTv(String.Format("{0:d}", numerator / denominator));
                     } else {
-                        setTv(String.Format("{0:d}\"{1:d}", v / ex, v % ex));
+                        setTv(String.Format("{0:d}\"{1:d}", numerator / denominator, numerator % denominator));
                     }
                 } else {
-                    setTv(String.Format("{0:d}/{1:d}", v, ex));
+                    setTv(String.Format("{0:d}/{1:d}", numerator, denominator));
                 }
 
                 //Set the ExpComp.
-                v = info.mExpCompNumerator;
-                ex = info.mExpCompDenominator;
-                if (v == 0) {
-                    setExpComp(String.Format("{0:d}", v));
+                numerator = info.mExpCompNumerator;
+                denominator = info.mExpCompDenominator;
+                if (numerator == 0) {
+                    setExpComp(String.Format("{0:d}", numerator));
                 } else {
                     // The sign is written out separately and the value is made positive, so the
                     // whole and fraction parts are never negative. For example, -4/3 gives
                     // "-1+1/3", -2/3 gives "-2/3" and 6/3 gives "+2".
-                    String header = v < 0 ? "-" : "+";
-                    v = Math.Abs(v);
-                    if (v % ex == 0) {
-                        setExpComp(String.Format(header + "{0:d}", v / ex));
-                    } else if (v > ex) {
-                        setExpComp(String.Format("{0}{1:d}+{2:d}/{3:d}", new object[] { header, v / ex, v % ex, ex }));
+                    String sign = numerator < 0 ? "-" : "+";
+                    numerator = Math.Abs(numerator);
+                    if (numerator % denominator == 0) {
+                        setExpComp(String.Format(sign + "{0:d}", numerator / denominator));
+                    } else if (numerator > denominator) {
+                        setExpComp(String.Format("{0}{1:d}+{2:d}/{3:d}", new object[] { sign, numerator / denominator, numerator % denominator, denominator }));
                     } else {
-                        setExpComp(String.Format("{0}{1:d}/{2:d}", header, v, ex));
+                        setExpComp(String.Format("{0}{1:d}/{2:d}", sign, numerator, denominator));
                     }
                 }
 
@@ -992,37 +988,37 @@ namespace com.selnevel.eos
                 Dictionary<String, Object> gps = new Dictionary<string, object>();
                 // The cast throws if mGps holds any other type. A null value skips the block, and
                 // the item then gets no GPS data.
-                EDSDK.GpsInfo i = (EDSDK.GpsInfo)(info.mGps);
+                EDSDK.GpsInfo gpsInfo = (EDSDK.GpsInfo)(info.mGps);
 
-                if (i != null) {
-                    if (i.mGPSStatus != null) {
-                        gps[EOS_ITEM_GPS_STATUS] = i.mGPSStatus;
+                if (gpsInfo != null) {
+                    if (gpsInfo.mGPSStatus != null) {
+                        gps[EOS_ITEM_GPS_STATUS] = gpsInfo.mGPSStatus;
                     }
                     // Altitude and its reference use -1 to mean absent, while latitude and
                     // longitude use 0. So a position that is exactly zero is never stored.
-                    if (i.mGPSAltitude != -1) {
-                        gps[EOS_ITEM_GPS_ALTITUDE] = i.mGPSAltitude;
+                    if (gpsInfo.mGPSAltitude != -1) {
+                        gps[EOS_ITEM_GPS_ALTITUDE] = gpsInfo.mGPSAltitude;
                     }
-                    if (i.mGPSAltitudeRef != -1) {
-                        gps[EOS_ITEM_GPS_ALTITUDE_REF] = i.mGPSAltitudeRef;
+                    if (gpsInfo.mGPSAltitudeRef != -1) {
+                        gps[EOS_ITEM_GPS_ALTITUDE_REF] = gpsInfo.mGPSAltitudeRef;
                     }
-                    if (i.mGPSLatitude != 0) {
-                        gps[EOS_ITEM_GPS_LATITUDE] = i.mGPSLatitude;
+                    if (gpsInfo.mGPSLatitude != 0) {
+                        gps[EOS_ITEM_GPS_LATITUDE] = gpsInfo.mGPSLatitude;
                     }
-                    if (i.mGPSLatitudeRef != null) {
-                        gps[EOS_ITEM_GPS_LATITUDE_REF] = i.mGPSLatitudeRef;
+                    if (gpsInfo.mGPSLatitudeRef != null) {
+                        gps[EOS_ITEM_GPS_LATITUDE_REF] = gpsInfo.mGPSLatitudeRef;
                     }
-                    if (i.mGPSLongitude != 0) {
-                        gps[EOS_ITEM_GPS_LONGITUDE] = i.mGPSLongitude;
+                    if (gpsInfo.mGPSLongitude != 0) {
+                        gps[EOS_ITEM_GPS_LONGITUDE] = gpsInfo.mGPSLongitude;
                     }
-                    if (i.mGPSLongitudeRef != null) {
-                        gps[EOS_ITEM_GPS_LONGITUDE_REF] = i.mGPSLongitudeRef;
+                    if (gpsInfo.mGPSLongitudeRef != null) {
+                        gps[EOS_ITEM_GPS_LONGITUDE_REF] = gpsInfo.mGPSLongitudeRef;
                     }
-                    if (i.mGPSDateStamp != null) {
-                        gps[EOS_ITEM_GPS_DATESTAMP] = i.mGPSDateStamp;
+                    if (gpsInfo.mGPSDateStamp != null) {
+                        gps[EOS_ITEM_GPS_DATESTAMP] = gpsInfo.mGPSDateStamp;
                     }
-                    if (i.mGPSTimeStamp != null) {
-                        gps[EOS_ITEM_GPS_TIMESTAMP] = i.mGPSTimeStamp;
+                    if (gpsInfo.mGPSTimeStamp != null) {
+                        gps[EOS_ITEM_GPS_TIMESTAMP] = gpsInfo.mGPSTimeStamp;
                     }
                 }
                 // An empty dictionary is stored as null, so callers can test getGps() for null to
@@ -1320,33 +1316,26 @@ namespace com.selnevel.eos
 
             // The finalizer gives back the one retain that each setter took for each stored
             // pointer, and then clears the field so that the same pointer is never released twice.
-            try
+            if (mItemRef != EDSDK.OBJ_NULL)
             {
-                if (mItemRef != EDSDK.OBJ_NULL)
-                {
-                    EDSDK.EdsRelease(mItemRef);
-                    mItemRef = EDSDK.OBJ_NULL;
-                }
-
-                if (mParentItemRef != EDSDK.OBJ_NULL)
-                {
-                    EDSDK.EdsRelease(mParentItemRef);
-                    mParentItemRef = EDSDK.OBJ_NULL;
-                }
-
-                if (mVolumeRef != EDSDK.OBJ_NULL)
-                {
-                    EDSDK.EdsRelease(mVolumeRef);
-                    mVolumeRef = EDSDK.OBJ_NULL;
-                }
+                EDSDK.EdsRelease(mItemRef);
+                mItemRef = EDSDK.OBJ_NULL;
             }
-            finally
+
+            if (mParentItemRef != EDSDK.OBJ_NULL)
             {
+                EDSDK.EdsRelease(mParentItemRef);
+                mParentItemRef = EDSDK.OBJ_NULL;
+            }
+
+            if (mVolumeRef != EDSDK.OBJ_NULL)
+            {
+                EDSDK.EdsRelease(mVolumeRef);
+                mVolumeRef = EDSDK.OBJ_NULL;
             }
         }
 
 
-        // / Helper
         public static String getSuffix(String fileName)
         {
             String suffix = null;

@@ -1,4 +1,3 @@
-using System.Text;
 
 namespace com.selnevel.eos
 {
@@ -127,8 +126,8 @@ namespace com.selnevel.eos
 				}
 
 				// A card counts as in the camera unless its access code was unknown.
-				mIsStorageInCamera = !(mAccess == EOSAccessType.EOS_ACCESS_ERROR);
-				mVolumeLabel = new StringBuilder(value.mVolumeLabel).ToString();
+				mIsStorageInCamera = mAccess != EOSAccessType.EOS_ACCESS_ERROR;
+				mVolumeLabel = value.mVolumeLabel;
 			}
 		}
 
@@ -156,17 +155,11 @@ namespace com.selnevel.eos
 
 		~EOSStorageInfo()
 		{
-			try
+			// The check against OBJ_NULL means the reference is released at most once.
+			if (mVolumeRef != EDSDK.OBJ_NULL)
 			{
-				// The check against OBJ_NULL means the reference is released at most once.
-				if (mVolumeRef != EDSDK.OBJ_NULL)
-				{
-					EDSDK.EdsRelease(mVolumeRef);
-					mVolumeRef = EDSDK.OBJ_NULL;
-				}
-			}
-			finally
-			{
+				EDSDK.EdsRelease(mVolumeRef);
+				mVolumeRef = EDSDK.OBJ_NULL;
 			}
 		}
 	}
