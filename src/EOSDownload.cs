@@ -14,10 +14,6 @@ internal static class EOSDownload {
 	private const int MPF_LONG_SIDE = 1920;
 	private const int CHUNK_SIZE = 1048576;
 
-	/// <summary>Item support values for the out device argument.</summary>
-	private const int ITEM_SUPPORT_OK = 1;
-	private const int ITEM_SUPPORT_NG = 2;
-
 	/// <summary>
 	/// Writes the item's file to inPath in chunks of inChunkSize bytes, reporting the share done
 	/// through the command and stopping, with the partial file removed, once it is cancelled.
@@ -53,18 +49,18 @@ internal static class EOSDownload {
 	/// Writes the item's picture, scaled so its longer side is at most inLongSide (0 keeps the
 	/// size), as a JPEG to inPath.
 	/// </summary>
-	private static int downloadPicture(IntPtr inItemRef, int inLongSide, string inPath, out int outDevice, ref bool ioCancel) {
-		outDevice = 0;
+	private static int downloadPicture(IntPtr inItemRef, int inLongSide, string inPath, out int outItemSupport, ref bool ioCancel) {
+		outItemSupport = 0;
 		if (ioCancel) return EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED;
 		byte[] jpeg;
 		int err = EDSDK.EdsDownloadImage(inItemRef, inLongSide, out jpeg);
 		if (err != EDSDK.EDS_ERR_OK) {
-			outDevice = ITEM_SUPPORT_NG;
+			outItemSupport = EOSItem.EOS_ITEM_SUPPORT_NG;
 			return err;
 		}
 		if (ioCancel) return EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED;
 		File.WriteAllBytes(inPath, jpeg);
-		outDevice = ITEM_SUPPORT_OK;
+		outItemSupport = EOSItem.EOS_ITEM_SUPPORT_OK;
 		return EDSDK.EDS_ERR_OK;
 	}
 
@@ -72,10 +68,10 @@ internal static class EOSDownload {
 	/// The thumbnail goes to inFilePath and the item's shooting information into outInfo;
 	/// inCancel holds the cancel flag as a boxed bool.
 	/// </summary>
-	internal static int DownloadThumbnail(string inFilePath, IntPtr inItemRef, IntPtr inCameraRef, out int outDevice, out EDSDK.ThumbnailImagePropertyEx outInfo, EDSDK.ObjectContainer inCancel) {
+	internal static int DownloadThumbnail(string inFilePath, IntPtr inItemRef, IntPtr inCameraRef, out int outItemSupport, out EDSDK.ThumbnailImagePropertyEx outInfo, EDSDK.ObjectContainer inCancel) {
 		outInfo = null;
 		bool cancel = (bool)inCancel.Object;
-		int err = downloadPicture(inItemRef, THUMBNAIL_LONG_SIDE, inFilePath, out outDevice, ref cancel);
+		int err = downloadPicture(inItemRef, THUMBNAIL_LONG_SIDE, inFilePath, out outItemSupport, ref cancel);
 		if (err != EDSDK.EDS_ERR_OK) return err;
 		EDSDK.ThumbnailImagePropertyEx info = new EDSDK.ThumbnailImagePropertyEx();
 		err = EDSDK.EdsGetImageInfo(inItemRef, info);
@@ -83,16 +79,16 @@ internal static class EOSDownload {
 		return err;
 	}
 
-	internal static int DownloadPreview(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outDevice, ref bool ioCancel) {
-		return downloadPicture(inItemRef, 0, inPath, out outDevice, ref ioCancel);
+	internal static int DownloadPreview(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outItemSupport, ref bool ioCancel) {
+		return downloadPicture(inItemRef, 0, inPath, out outItemSupport, ref ioCancel);
 	}
 
-	internal static int DownloadRawDispImage(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outDevice, ref bool ioCancel) {
-		return downloadPicture(inItemRef, 0, inPath, out outDevice, ref ioCancel);
+	internal static int DownloadRawDispImage(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outItemSupport, ref bool ioCancel) {
+		return downloadPicture(inItemRef, 0, inPath, out outItemSupport, ref ioCancel);
 	}
 
-	internal static int DownloadMpfImage(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outDevice, ref bool ioCancel) {
-		return downloadPicture(inItemRef, MPF_LONG_SIDE, inPath, out outDevice, ref ioCancel);
+	internal static int DownloadMpfImage(IntPtr inCameraRef, IntPtr inItemRef, string inPath, out int outItemSupport, ref bool ioCancel) {
+		return downloadPicture(inItemRef, MPF_LONG_SIDE, inPath, out outItemSupport, ref ioCancel);
 	}
 
 	/// <summary>
@@ -101,8 +97,8 @@ internal static class EOSDownload {
 	/// </summary>
 	internal static int DownloadResizeImage(IntPtr inCameraRef, IntPtr inItemRef, string inPath, ref bool ioCancel, int inResizeType) {
 		int longSide = inResizeType == (int)EOSCamera.EOSResizeType.EOS_RESIZE_TYPE_S ? 2736 : 1920;
-		int device;
-		return downloadPicture(inItemRef, longSide, inPath, out device, ref ioCancel);
+		int itemSupport;
+		return downloadPicture(inItemRef, longSide, inPath, out itemSupport, ref ioCancel);
 	}
 
 	internal static int DownloadLiveViewData(IntPtr inCameraRef, out EOSData.EOSLiveViewData outData) {

@@ -19,15 +19,15 @@ internal class EOSDownloadMpfImageCommand : EOSDownloadImageCommand {
 
 	public override void executeCommand() {
 		string imagePath = cacheDirectory(EOSCamera.sCacheDir[2]) + "/" + mItem.getParentDirectoryItemRef() + mItem.getItemName();
-		int device = 0;
+		int itemSupport = 0;
 		try {
 			mItem.setDownloadStateMpf(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DOWNLOADING);
-			int err = EOSDownload.DownloadMpfImage(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), imagePath, out device, ref mIsCancel);
+			int err = EOSDownload.DownloadMpfImage(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), imagePath, out itemSupport, ref mIsCancel);
 			EOSException.throwIfSDKError_(err);
 			mImagePath = imagePath;
 			reportProgress(100);
 		} catch (EOSException e) {
-			mItem.setItemSupport(device);
+			mItem.setItemSupport(itemSupport);
 			mError = downloadError(e.Error);
 		} catch (System.Exception) {
 			mError = EOSError.UNKNOWNERROR;

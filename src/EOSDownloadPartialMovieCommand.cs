@@ -21,7 +21,7 @@ internal class EOSDownloadPartialMovieCommand : EOSDownloadImageCommand {
 
             // Items over 1 GiB (1 << 30 bytes) are moved in 2 MiB chunks, smaller ones in 1 MiB
             // chunks; a 3 GiB movie uses 2097152-byte chunks.
-            int iTransferByte = mItem.getImageSize() > (((long)1) << 30) ? 2 * BYTE_1MEGA_SIZE : BYTE_1MEGA_SIZE;
+            int iTransferByte = mItem.getImageSize() > (1L << 30) ? 2 * BYTE_1MEGA_SIZE : BYTE_1MEGA_SIZE;
             // A file smaller than one chunk is requested in a single transfer of its own size, so
             // the cast to int cannot overflow here.
             int iOneTransferByte = mItem.getImageSize() > iTransferByte ? iTransferByte : (int)mItem.getImageSize();

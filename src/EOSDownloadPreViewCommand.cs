@@ -17,12 +17,12 @@ namespace com.selnevel.eos {
             // Only the ".CR2" extension is swapped; items with other extensions keep their name
             // and the preview is written under it.
             string jpgpath = imagePath.Replace(".CR2", ".jpg");
-            int device = 0;
+            int itemSupport = 0;
             try
             {
                 mItem.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DOWNLOADING);
 
-                err = EOSDownload.DownloadPreview(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), jpgpath, out device, ref mIsCancel);
+                err = EOSDownload.DownloadPreview(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), jpgpath, out itemSupport, ref mIsCancel);
 
                 EOSException.throwIfSDKError_(err);
 
@@ -30,10 +30,9 @@ namespace com.selnevel.eos {
             }
             catch (EOSException e)
             {
-                // Any SDK failure marks the item with support value 2, whatever the device value
-                // returned by the download.
-                device = 2;
-                mItem.setItemSupport(device);
+                // Any SDK failure marks the item as not supported, whatever support value the
+                // download returned.
+                mItem.setItemSupport(EOSItem.EOS_ITEM_SUPPORT_NG);
                 mError = e.Error;
                 // Missing file and SDK code 40 both map to the storage-full error, as in the other
                 // download commands.

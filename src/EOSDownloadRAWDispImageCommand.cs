@@ -11,9 +11,9 @@ internal class EOSDownloadRawDispImageCommand : EOSDownloadImageCommand {
 		string imagePath = sDirPath + "/" + mItem.getParentDirectoryItemRef() + mItem.getItemName();
 		//Display device image path
 		string jpgpath = imagePath.Replace(".CR2", ".jpg");
-		// The output device value is never read after the call; only the catch block sets the item
-		// support, always to 2.
-		int device = 0;
+		// The item support value the download returns is never read; only the catch block sets
+		// the item support, always to NG.
+		int itemSupport = 0;
 		try {
             mItem.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DOWNLOADING);
 			if (jpgpath != null)
@@ -22,7 +22,7 @@ internal class EOSDownloadRawDispImageCommand : EOSDownloadImageCommand {
 				// partial file from an earlier run is returned as it is.
 				if( File.Exists( jpgpath ) == false )
 				{
-					err = EOSDownload.DownloadRawDispImage(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), jpgpath, out device, ref mIsCancel);
+					err = EOSDownload.DownloadRawDispImage(mCamera.getCameraRef(), mItem.getDirectoryItemRef(), jpgpath, out itemSupport, ref mIsCancel);
 
 					//Location of the error processing
 					EOSException.throwIfSDKError_( err );
@@ -32,9 +32,8 @@ internal class EOSDownloadRawDispImageCommand : EOSDownloadImageCommand {
 				mImagePath = jpgpath;
 			}
 		} catch( EOSException e ) {
-			// Any SDK failure marks the item with support value 2.
-			device = 2;
-			mItem.setItemSupport(device);
+			// Any SDK failure marks the item as not supported.
+			mItem.setItemSupport(EOSItem.EOS_ITEM_SUPPORT_NG);
 			mError = e.Error;
 			if(mError.ErrorID == EOSError.EOS_ERR_FILE_NOT_FOUND || mError.ErrorID == 40 )
 				mError = new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOAD_FAILED_AT_MOBILE_STRAGE_FULL );

@@ -3,8 +3,6 @@ using System.Diagnostics;
 using System.IO;
 using System.Drawing;
 
-using UInt32 = System.UInt32;
-
 namespace com.selnevel.eos {
 
 internal class EOSDownloadThumbCommand : EOSCameraCommand {
@@ -70,7 +68,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
         bool cancelled = false;
         // A null parameter cancels unconditionally; otherwise only the command for an equal item
         // is cancelled.
-        if (item == null || item != null && this.Item.Equals(item))
+        if (item == null || this.Item.Equals(item))
         {
             cancel();
             cancelled = true;
@@ -112,12 +110,10 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
 
     public static Bitmap cutBitmap(Bitmap bmp, int x, int y, int w, int h)
     {
-        Bitmap img1 = (Bitmap)bmp;
         Rectangle cloneRect = new Rectangle(x, y, w, h);
         // Clone throws if the rectangle falls outside the bitmap; the caller owns and must dispose
         // the returned copy.
-        Bitmap cropImage = img1.Clone(cloneRect, img1.PixelFormat);
-        return cropImage;
+        return bmp.Clone(cloneRect, bmp.PixelFormat);
     }
 
 
@@ -127,7 +123,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
     public override void executeCommand() {
 		Debug.WriteLine("EOSDownloadCommand.executeCommand :: " + mItem.getItemName()); 
 		int err = 0;
-		int device = 0;
+		int itemSupport = 0;
 		try {
             EDSDK.ThumbnailImagePropertyEx itemInfo;
             // Start downloading of the image
@@ -136,7 +132,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
             if (!mIsImageInfoOnly)
             {
                 mItem.setDownloadStateThumbnail(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DOWNLOADING);
-                err = EOSDownload.DownloadThumbnail(filePath, mItem.getDirectoryItemRef(), mCamera.getCameraRef(), out device, out itemInfo, mObjectContainer);
+                err = EOSDownload.DownloadThumbnail(filePath, mItem.getDirectoryItemRef(), mCamera.getCameraRef(), out itemSupport, out itemInfo, mObjectContainer);
 
                 //Thumbnail acquisition error handling
                 EOSException.throwIfSDKError_(err);
@@ -151,7 +147,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
             {
                 // In info-only mode the file is still written to the cache but the thumbnail path
                 // and download state are left unchanged.
-                err = EOSDownload.DownloadThumbnail(filePath, mItem.getDirectoryItemRef(), mCamera.getCameraRef(), out device, out itemInfo, mObjectContainer);
+                err = EOSDownload.DownloadThumbnail(filePath, mItem.getDirectoryItemRef(), mCamera.getCameraRef(), out itemSupport, out itemInfo, mObjectContainer);
                 //Thumbnail acquisition error handling
                 EOSException.throwIfSDKError_(err);
                 //Update thumbnail Information
@@ -159,7 +155,7 @@ internal class EOSDownloadThumbCommand : EOSCameraCommand {
             }
 		} catch( EOSException e) {
 			//Update the item support
-			mItem.setItemSupport(device);
+			mItem.setItemSupport(itemSupport);
 			//Error management
 			mError = e.Error;
 			if(mError.ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED)
