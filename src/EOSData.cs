@@ -260,7 +260,7 @@ public EOSData() {
 			// match none of the remote or camera constants. It is not derived from RemoteState or
 			// CameraState. A value of 16 gives RemoteState OFF and CameraState OFF, yet IsLiveView
 			// true.
-			this.mIsLiveView = (mDeviceValue == EOS_LIVEVIEW_REMOTE_STATE_OFF) ? false: true;
+			this.mIsLiveView = mDeviceValue != EOS_LIVEVIEW_REMOTE_STATE_OFF;
 			// The mode always starts as normal whatever the device value was; only setLiveViewMode
 			// changes it afterwards.
 			mLiveViewMode = EOS_LIVEVIEW_MODE_NORMAL;
@@ -445,8 +445,6 @@ public EOSData() {
 			}
 		}
 
-		private static Boolean sIsLinkageError = false;
-
 		public void Dispose() {
 
 		}
@@ -495,7 +493,7 @@ public EOSData() {
 			                                     edsFocusInfo.imageRect.y, 
 			                                     edsFocusInfo.imageRect.width, 
 			                                     edsFocusInfo.imageRect.height);
-			mExecuteMode = (int) edsFocusInfo.executeMode;
+			mExecuteMode = edsFocusInfo.executeMode;
 			mFocusPoint = new List<EOSFocusPointData>();
 			// pointNumber, not the length of the focusPoint array, decides how many entries are
 			// read. A count of zero leaves an empty list rather than null. A count above the array
@@ -553,17 +551,17 @@ public EOSData() {
 
 
 			/// <summary>
-			/// Each flag is cast straight to int with no range check, so whatever the SDK reports
-			/// for valid, selected and justFocus is kept as is.
+			/// Each flag is copied with no range check, so whatever the SDK reports for valid,
+			/// selected and justFocus is kept as is.
 			/// </summary>
 			public EOSFocusPointData(EDSDK.EdsFocusPoint focusPoint) {
-				mJustFocus = (int)focusPoint.justFocus;
+				mJustFocus = focusPoint.justFocus;
 				mRect = EOSRect.newInstanceRect(focusPoint.rect.x, 
 				                                focusPoint.rect.y, 
 				                                focusPoint.rect.width, 
 				                                focusPoint.rect.height);
-				mSelected = (int)focusPoint.selected;
-				mValid = (int)focusPoint.valid;
+				mSelected = focusPoint.selected;
+				mValid = focusPoint.valid;
 			}
 		}
 	}
@@ -1360,31 +1358,31 @@ public EOSData() {
 			// leaves the string empty. Null data throws at the Length check.
 			if (mMacAddress.Length >= 6) {
 				mStrMacAddress = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", 
-				                               mMacAddress[0] & 0xFF, 
-				                               mMacAddress[1] & 0xFF,
-				                               mMacAddress[2] & 0xFF,
-				                               mMacAddress[3] & 0xFF,
-				                               mMacAddress[4] & 0xFF,
-				                               mMacAddress[5] & 0xFF) ;
+				                               mMacAddress[0], 
+				                               mMacAddress[1],
+				                               mMacAddress[2],
+				                               mMacAddress[3],
+				                               mMacAddress[4],
+				                               mMacAddress[5]) ;
 			}
 			// Any length above six is taken to mean all 18 bytes are present: bytes 6 to 11 for
 			// MacAddressWft and 12 to 17 for MacAddressEthernet. A length from 7 to 17 throws
 			// after the primary string is already set.
 			if (mMacAddress.Length > 6) {
 				mStrMacAddressWft = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", 
-				                               mMacAddress[6] & 0xFF, 
-				                               mMacAddress[7] & 0xFF,
-				                               mMacAddress[8] & 0xFF,
-				                               mMacAddress[9] & 0xFF,
-				                               mMacAddress[10] & 0xFF,
-				                               mMacAddress[11] & 0xFF) ;
+				                               mMacAddress[6], 
+				                               mMacAddress[7],
+				                               mMacAddress[8],
+				                               mMacAddress[9],
+				                               mMacAddress[10],
+				                               mMacAddress[11]) ;
 				mStrMacAddressEthernet = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", 
-				                                  mMacAddress[12] & 0xFF, 
-				                                  mMacAddress[13] & 0xFF,
-				                                  mMacAddress[14] & 0xFF,
-				                                  mMacAddress[15] & 0xFF,
-				                                  mMacAddress[16] & 0xFF,
-				                                  mMacAddress[17] & 0xFF) ;
+				                                  mMacAddress[12], 
+				                                  mMacAddress[13],
+				                                  mMacAddress[14],
+				                                  mMacAddress[15],
+				                                  mMacAddress[16],
+				                                  mMacAddress[17]) ;
 			}
 		}
 
