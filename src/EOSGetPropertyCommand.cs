@@ -70,8 +70,7 @@ namespace com.selnevel.eos {
 				
 				// PropID_Unknown is rejected before any SDK call and reported as UNKNOWNERROR.
 				if (inPropertyID == EDSDK.PropID_Unknown) {
-					error = EOSError.UNKNOWNERROR;
-					return error;
+					return EOSError.UNKNOWNERROR;
 				}
 				else if ((inPropertyID == 1024)||(inPropertyID == EDSDK.PropID_Tv)||(inPropertyID == EDSDK.PropID_Av)||(inPropertyID == EDSDK.PropID_ISOSpeed)||
 				         (inPropertyID == EDSDK.PropID_MeteringMode)||(inPropertyID == EDSDK.PropID_ImageQuality)||(inPropertyID == EDSDK.PropID_AFMode)||(inPropertyID == EDSDK.PropID_DriveMode)||
@@ -96,16 +95,16 @@ namespace com.selnevel.eos {
 						if (inPropertyID == EDSDK.PropID_CFn) {
 							// The SDK reports the size in bytes, so the element count assumes
 							// 4-byte entries; a 12-byte property gives an array of 3.
-							int num = dataSize/4;
-							int[] value = new int[num];
+							int elementCount = dataSize/4;
+							int[] cfnValues = new int[elementCount];
 							// The out array returned by the SDK replaces the one allocated above,
-							// and num bounds the copy into the list.
-							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out value);
+							// and elementCount bounds the copy into the list.
+							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out cfnValues);
 							EOSException.throwIfSDKError_(err);
 							
 							List<int> cfnValueList = new List<int>();
-							for (int i = 0; i < num; i++) {
-								cfnValueList.Add(value[i]);
+							for (int i = 0; i < elementCount; i++) {
+								cfnValueList.Add(cfnValues[i]);
 							}
 							
 							// The custom-function value is tied to inParam, so the same property
@@ -119,7 +118,7 @@ namespace com.selnevel.eos {
 							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out value);
 							EOSException.throwIfSDKError_(err);
 							
-							this.mCamera.setProperty(inPropertyID, (object)value);
+							this.mCamera.setProperty(inPropertyID, value);
 						}
 					}
 					else if (dataType == EDSDK.EdsDataType.String) {
@@ -131,12 +130,12 @@ namespace com.selnevel.eos {
 						this.mCamera.setProperty(inPropertyID, value);
 					}
 					else if (dataType == EDSDK.EdsDataType.UInt32_Array) {
-						int[] Eds_uint_TypeArray;
+						int[] uintArray;
 						
-						err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out Eds_uint_TypeArray);
+						err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out uintArray);
 						EOSException.throwIfSDKError_(err);
 						
-						this.mCamera.setProperty(inPropertyID, Eds_uint_TypeArray);
+						this.mCamera.setProperty(inPropertyID, uintArray);
 					}
 					else if (dataType == EDSDK.EdsDataType.ByteBlock) {
 						// Only the listed IDs get typed reads here; any other byte-block property
@@ -146,21 +145,21 @@ namespace com.selnevel.eos {
 							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out value);
 							EOSException.throwIfSDKError_(err);
 							
-							this.mCamera.setProperty(inPropertyID, (object)value);
+							this.mCamera.setProperty(inPropertyID, value);
 						}
 						else if (inPropertyID == 16777306) {
 							EDSDK.EdsNetworkSetInfoArray value;
 							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out value);
 							EOSException.throwIfSDKError_(err);
 							
-							this.mCamera.setProperty(inPropertyID, (object)value);
+							this.mCamera.setProperty(inPropertyID, value);
 						}
 						else if ((inPropertyID == 16777307)||(inPropertyID == 16777308)) {
 							EDSDK.EdsNetActInfoArray value;
 							err = EDSDK.EdsGetPropertyData(this.mCamera.getCameraRef(), inPropertyID, inParam, out value);
 							EOSException.throwIfSDKError_(err);
 							
-							this.mCamera.setProperty(inPropertyID, (object)value);
+							this.mCamera.setProperty(inPropertyID, value);
 						}
 						else if (inPropertyID == 96) {
 							byte[] value;
@@ -185,7 +184,7 @@ namespace com.selnevel.eos {
 						// DateTime throws if the camera reports an out-of-range field, such as a
 						// zero month; the general catch below then turns that into UNKNOWNERROR.
 						DateTime dateTime = new DateTime(edsTime.Year, edsTime.Month, edsTime.Day, edsTime.Hour, edsTime.Minute, edsTime.Second, edsTime.Milliseconds);
-						this.mCamera.setProperty(inPropertyID, (object)dateTime);
+						this.mCamera.setProperty(inPropertyID, dateTime);
 					}
 				}
 			}
@@ -248,8 +247,7 @@ namespace com.selnevel.eos {
 			try {
 				
 				if (inPropertyID == EDSDK.PropID_Unknown) {
-					error = EOSError.UNKNOWNERROR;
-					return error;
+					return EOSError.UNKNOWNERROR;
 				}
 				else if ((inPropertyID == 1024)||(inPropertyID == EDSDK.PropID_Tv)||(inPropertyID == EDSDK.PropID_Av)||(inPropertyID == EDSDK.PropID_ISOSpeed)||
 				         (inPropertyID == EDSDK.PropID_MeteringMode)||(inPropertyID == EDSDK.PropID_ImageQuality)||(inPropertyID == EDSDK.PropID_AFMode)||(inPropertyID == EDSDK.PropID_DriveMode)||
@@ -258,12 +256,12 @@ namespace com.selnevel.eos {
 				         (inPropertyID == 16778289)||(inPropertyID == 1046)||(inPropertyID == 16778275)||(inPropertyID == 16778291)||(inPropertyID == 16778302)||
 				         (inPropertyID == 16778296)||(inPropertyID == 16778274)||(inPropertyID == 1092)||(inPropertyID == 16778277)||(inPropertyID == 16778752)||
 				         (inPropertyID == 16778753)||(inPropertyID == 16778755)) {
-					EDSDK.EdsPropertyDesc pd = new EDSDK.EdsPropertyDesc();
+					EDSDK.EdsPropertyDesc propertyDesc;
 					
-					err = EDSDK.EdsGetPropertyDesc(this.mCamera.getCameraRef(), inPropertyID, out pd);
+					err = EDSDK.EdsGetPropertyDesc(this.mCamera.getCameraRef(), inPropertyID, out propertyDesc);
 					EOSException.throwIfSDKError_(err);
 					
-					this.mCamera.setPropertyDesc(inPropertyID, pd);
+					this.mCamera.setPropertyDesc(inPropertyID, propertyDesc);
 				}
 			}
 			catch (EOSException e) {
@@ -317,44 +315,44 @@ namespace com.selnevel.eos {
 		public override void executeCommand() {
 			
 			EDSDK.ObjectContainer container = new EDSDK.ObjectContainer();
-			EDSDK.TranscodeProgress trancodeProgressInfo = new EDSDK.TranscodeProgress();
+			EDSDK.TranscodeProgress progressInfo;
 			EOSItem item = null;
 			
 			try {
 				int err = EDSDK.EdsGetTranscodeProgress(this.mCamera.getCameraRef(), container);
 				EOSException.throwIfSDKError_(err);
 				
-				trancodeProgressInfo = (EDSDK.TranscodeProgress)container.Object;
-				EOSException.throwIfNull_(trancodeProgressInfo);
+				progressInfo = (EDSDK.TranscodeProgress)container.Object;
+				EOSException.throwIfNull_(progressInfo);
 				// Percent and status are recorded before the item is resolved, so they survive a
 				// later failure while the item stays unset.
-				mTrascodeProgress = new EOSData.DCTrascodeProgress(null, trancodeProgressInfo.mPercent, trancodeProgressInfo.mStatus);
+				mTrascodeProgress = new EOSData.DCTrascodeProgress(null, progressInfo.mPercent, progressInfo.mStatus);
 				
 				// A zero reference means the SDK gave no object with this progress report; only
 				// percent and status are reported then.
-				if (trancodeProgressInfo.mObjectRef != System.IntPtr.Zero) {
-					EDSDK.EdsDirectoryItemInfo dInfo;
-					err = EDSDK.EdsGetDirectoryItemInfo(trancodeProgressInfo.mObjectRef, out dInfo);
+				if (progressInfo.mObjectRef != System.IntPtr.Zero) {
+					EDSDK.EdsDirectoryItemInfo itemInfo;
+					err = EDSDK.EdsGetDirectoryItemInfo(progressInfo.mObjectRef, out itemInfo);
 					EOSException.throwIfSDKError_(err);
-					EOSException.throwIfNull_(dInfo);
+					EOSException.throwIfNull_(itemInfo);
 					
-					EDSDK.DirectoryItemInfo dirItemInfo = new EDSDK.DirectoryItemInfo(dInfo);
+					EDSDK.DirectoryItemInfo dirItemInfo = new EDSDK.DirectoryItemInfo(itemInfo);
 					
 					item = new EOSItem(dirItemInfo);
 					EOSException.throwIfNull_(item);
 					
-					item.setDirectoryItemRef(trancodeProgressInfo.mObjectRef);
-					EDSDK.EdsRelease(trancodeProgressInfo.mObjectRef);
+					item.setDirectoryItemRef(progressInfo.mObjectRef);
+					EDSDK.EdsRelease(progressInfo.mObjectRef);
 					
-					System.IntPtr opParent;
-					err = EDSDK.EdsGetParent(trancodeProgressInfo.mObjectRef,out opParent);
+					System.IntPtr parentRef;
+					err = EDSDK.EdsGetParent(progressInfo.mObjectRef,out parentRef);
 					EOSException.throwIfSDKError_(err);
 					
 					// The parent reference is optional. The item keeps no parent when the SDK
 					// returns zero.
-					if (opParent != System.IntPtr.Zero) {
-						item.setParentDirectoryItemRef(opParent);
-						EDSDK.EdsRelease(opParent);
+					if (parentRef != System.IntPtr.Zero) {
+						item.setParentDirectoryItemRef(parentRef);
+						EDSDK.EdsRelease(parentRef);
 					}
 					
 					// The item is attached only after its parent lookup succeeds, so a failed
@@ -390,7 +388,7 @@ namespace com.selnevel.eos {
 		/// <summary>
 		/// 追加情報
 		/// </summary>
-		private byte[] wftData;
+		private byte[] mWftData;
 		
 		/// <summary>
 		/// 表示番号
@@ -409,7 +407,7 @@ namespace com.selnevel.eos {
 		/// </summary>
 		public byte[] WftData {
 			get {
-				return this.wftData;
+				return this.mWftData;
 			}
 		}
 		
@@ -418,26 +416,26 @@ namespace com.selnevel.eos {
 		/// </summary>
 		public override void executeCommand() {
 			IntPtr dataAddr = IntPtr.Zero;
-			IntPtr works = IntPtr.Zero;
+			IntPtr dataSizePtr = IntPtr.Zero;
 			try {
 				// The buffer has a fixed size of 10000 bytes, and the SDK writes the actual data
-				// length into works.
+				// length into dataSizePtr.
 				int len = 10000;
 				dataAddr = Marshal.AllocHGlobal(len);
-				works = Marshal.AllocHGlobal(4);
+				dataSizePtr = Marshal.AllocHGlobal(4);
 				
-				int err = EDSDK.EdsGetWftData(this.mCamera.getCameraRef(), this.mNumber, works, dataAddr);
+				int err = EDSDK.EdsGetWftData(this.mCamera.getCameraRef(), this.mNumber, dataSizePtr, dataAddr);
 				EOSException.throwIfSDKError_(err);
 				
 				// The byte count comes from the 4-byte value the SDK filled in, not from the
 				// buffer size.
-				int sizeValue = Marshal.ReadInt32(works, 0);
+				int sizeValue = Marshal.ReadInt32(dataSizePtr, 0);
 				
 				// WftData holds exactly sizeValue bytes. It stays null if the call fails before
 				// this point.
-				this.wftData = new byte[sizeValue];
+				this.mWftData = new byte[sizeValue];
 				
-				Marshal.Copy(dataAddr, wftData, 0, sizeValue);
+				Marshal.Copy(dataAddr, mWftData, 0, sizeValue);
 			}
 			catch (EOSException e) {
 				this.mError = e.Error;
@@ -447,7 +445,7 @@ namespace com.selnevel.eos {
 			}
 			finally {
 				Marshal.FreeHGlobal(dataAddr);
-				Marshal.FreeHGlobal(works);
+				Marshal.FreeHGlobal(dataSizePtr);
 			}
 		}
 	}

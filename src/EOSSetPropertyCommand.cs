@@ -33,7 +33,7 @@ namespace com.selnevel.eos
 			{
 				int err = EDSDK.EDS_ERR_OK;
 				EDSDK.EdsDataType dataType = EDSDK.EdsDataType.Unknown;
-				object obj = null;
+				object propertyData = null;
 				switch (mDataType)
 				{
 
@@ -41,7 +41,7 @@ namespace com.selnevel.eos
 						dataType = EDSDK.EdsDataType.UInt32;
 						// mData must be a boxed int; any other boxed type makes the cast throw and
 						// is recorded as UNKNOWNERROR.
-						obj = (int)mData;
+						propertyData = (int)mData;
 						break;
 
 					case EOSProperty.EOSDataType.EOS_DATA_TYPE_DATE:
@@ -57,7 +57,7 @@ namespace com.selnevel.eos
 						time.Minute = dt.Minute;
 						time.Second = dt.Second;
 						time.Milliseconds = dt.Millisecond;
-						obj = time;
+						propertyData = time;
 						break;
 
 					case EOSProperty.EOSDataType.EOS_DATA_TYPE_POINT:
@@ -66,13 +66,13 @@ namespace com.selnevel.eos
 						EDSDK.EdsPoint point;
 						point.x = pt.X;
 						point.y = pt.Y;
-						obj = point;
+						propertyData = point;
 						break;
 
 					case EOSProperty.EOSDataType.EOS_DATA_TYPE_CUSTOM_FUNCTION:
 						dataType = EDSDK.EdsDataType.UInt32_Array;
-						// obj stays null for this type, so the native call gets the array type
-						// with no data.
+						// propertyData stays null for this type, so the native call gets the array
+						// type with no data.
 						break;
 
 					case EOSProperty.EOSDataType.EOS_DATA_TYPE_NFC_APPLIINFO:
@@ -83,7 +83,7 @@ namespace com.selnevel.eos
 
 					default:
 						dataType = EDSDK.EdsDataType.Unknown;
-						obj = mData;
+						propertyData = mData;
 						break;
 				}
 
@@ -91,7 +91,7 @@ namespace com.selnevel.eos
 				// with no error.
 				if (dataType != EDSDK.EdsDataType.Unknown)
 				{
-					err = EDSDK.EdsSetPropertyData(mCamera.getCameraRef(), mPropertyID, dataType, mParam, obj);
+					err = EDSDK.EdsSetPropertyData(mCamera.getCameraRef(), mPropertyID, dataType, mParam, propertyData);
 					EOSException.throwIfSDKError_(err);
 				}
 			}

@@ -7,17 +7,17 @@ namespace com.selnevel.eos
 	/// </summary>
 	class EOSSetWftDataCommand : EOSCameraCommand
 	{
-		private byte[] wftData;
+		private byte[] mWftData;
 		private int mNumber;
 
 		public EOSSetWftDataCommand(EOSCamera inCamera, int inNum, byte[] inWftData) : base(inCamera){
 			mNumber = inNum;
-			wftData = inWftData;
+			mWftData = inWftData;
 		}
 
 		public byte[] WftData
 		{
-			get { return wftData; }
+			get { return mWftData; }
 		}
 
 
@@ -26,8 +26,8 @@ namespace com.selnevel.eos
 
 			try
 			{
-				// A null wftData makes .Length throw, which is recorded as UNKNOWNERROR.
-				int err = EDSDK.EdsSetWftData(mCamera.getCameraRef(), mNumber, wftData.Length, wftData);
+				// A null mWftData makes .Length throw, which is recorded as UNKNOWNERROR.
+				int err = EDSDK.EdsSetWftData(mCamera.getCameraRef(), mNumber, mWftData.Length, mWftData);
 				EOSException.throwIfSDKError_(err);
 
 			}
