@@ -14,11 +14,9 @@ namespace com.selnevel.eos {
         {
             try
             {
-                int inObjectID = mGpsTagObject.ObjectID;
-                string nmeaGpsString = mGpsTagObject.NmeaGpsStringValue;
                 int err = EDSDK.EdsAttachGpsTagInfo(mCamera.getCameraRef(),
-                    inObjectID,
-                    nmeaGpsString
+                    mGpsTagObject.ObjectID,
+                    mGpsTagObject.NmeaGpsStringValue
                     );
                 // A nonzero SDK result is turned into an EOSException here so the first catch
                 // records its error code rather than the generic one.

@@ -42,7 +42,7 @@ namespace com.selnevel.eos
 		                             IntPtr inVolRef,
 		                             int inStorageID,
 		                             List<EOSItem> outItemList) {
-			int err = (int)EDSDK.EDS_ERR_OK;
+			int err = EDSDK.EDS_ERR_OK;
 			IntPtr catalogRef = mCamera.getCatalogRef();
 			IntPtr parentRef = EDSDK.OBJ_NULL;
 			
@@ -54,7 +54,7 @@ namespace com.selnevel.eos
 				// Items in these two formats are left out of the list, along with anything beneath
 				// them.
 				if (info.mFormat == 0x3006 || info.mFormat == 0xBF01) {
-					return 0;
+					return EDSDK.EDS_ERR_OK;
 				}
 				
 				// A parent fetched here is owned by this method and released once the item holds
@@ -88,7 +88,7 @@ namespace com.selnevel.eos
 					// The item's date is seconds since the Unix epoch, read as UTC; for example
 					// 86400 gives 1970-01-02 00:00 UTC.
 					DateTime unixEpoch = new DateTime(1970, 1, 1,0,0,0,System.DateTimeKind.Utc);
-					item.setShootingDate(unixEpoch.AddSeconds((double)info.mDateTime));
+					item.setShootingDate(unixEpoch.AddSeconds(info.mDateTime));
 					if (mHasCatalog) {
 						// With catalog extraction off, the rating is forced to none rather than
 						// left unset.
@@ -119,7 +119,7 @@ namespace com.selnevel.eos
 		                             int inStorageID,
 		                             List<EOSItem> outItemList) {
 			
-			int err = (int)EDSDK.EDS_ERR_OK;
+			int err = EDSDK.EDS_ERR_OK;
 			
 			int directoryItemChildCount = 0;
 			if (EDSDK.EdsGetChildCount (inDirRef, out directoryItemChildCount) == EDSDK.EDS_ERR_OK) {
@@ -160,7 +160,7 @@ namespace com.selnevel.eos
 
 		public override void executeCommand() {
 			List<EOSItem> itemList = new List<EOSItem>();
-			int err = (int)EDSDK.EDS_ERR_OK;
+			int err = EDSDK.EDS_ERR_OK;
 			int volumeCount = 0;
 			IntPtr catalogRef = EDSDK.OBJ_NULL;
 			int storageID = 0;

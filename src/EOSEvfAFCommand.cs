@@ -1,7 +1,5 @@
 using System;
 
-using UInt32 = System.UInt32;
-
 namespace com.selnevel.eos {
 
 	internal class EOSEvfAFCommand : EOSCameraCommand {

@@ -1,8 +1,5 @@
 using System;
 
-using UInt32 = System.UInt32;
-using Int32  = System.Int32;
-
 namespace com.selnevel.eos {
 
 internal class EOSEvfCommand : EOSCameraCommand {
@@ -38,7 +35,7 @@ internal class EOSEvfCommand : EOSCameraCommand {
 		EOSError err = EOSError.NOERR;
 		try{
 			//Get the current setting value of the camera
-			EOSProperty prop = mCamera.getProperty(1280);
+			EOSProperty prop = mCamera.getProperty(EDSDK.PropID_Evf_OutputDevice);
 			// The new state is built from the camera's current live view bits so other active
 			// outputs are kept.
 			int param = ((EOSData.EOSLiveViewState)prop.Data).DeviceValue;
@@ -64,7 +61,7 @@ internal class EOSEvfCommand : EOSCameraCommand {
 		EOSError err = EOSError.NOERR;
 		try{
 			//Get the current setting value of the camera
-			EOSProperty prop = mCamera.getProperty(1280);
+			EOSProperty prop = mCamera.getProperty(EDSDK.PropID_Evf_OutputDevice);
 			int param = ((EOSData.EOSLiveViewState)prop.Data).DeviceValue;
 
 			//To exit LiveView mode

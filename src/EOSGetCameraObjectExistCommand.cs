@@ -1,7 +1,5 @@
 using System;
 
-using UInt32 = System.UInt32;
-
 namespace com.selnevel.eos
 {
 
@@ -33,12 +31,12 @@ namespace com.selnevel.eos
         {
             // The result is read from the container only after the SDK reports success; on failure
             // IsFileExist stays false.
-            EDSDK.ObjectContainer obj = new EDSDK.ObjectContainer();
+            EDSDK.ObjectContainer existResult = new EDSDK.ObjectContainer();
             try
             {
-                int err = EDSDK.EdsGetCameraObjectExist(mCamera.getCameraRef(), mStorageInfo.VolumeRef, obj);
+                int err = EDSDK.EdsGetCameraObjectExist(mCamera.getCameraRef(), mStorageInfo.VolumeRef, existResult);
                 EOSException.throwIfSDKError_(err);
-                mExistObject = (bool)obj.Object;
+                mExistObject = (bool)existResult.Object;
             }
             catch (EOSException e)
             {

@@ -1,7 +1,5 @@
 using System;
 
-using UInt32 = System.UInt32;
-
 namespace com.selnevel.eos {
 	
 	internal class EOSGetDispInfoCommand : EOSCameraCommand {
@@ -55,25 +53,25 @@ namespace com.selnevel.eos {
 			int edsdkerr = 0;
 
 			try{
-				EDSDK.DispInfo inInfo = new EDSDK.DispInfo();
+				EDSDK.DispInfo dispInfo = new EDSDK.DispInfo();
 
-				edsdkerr = EDSDK.EdsGetDispInfoData(mCamera.getCameraRef(), inDispInfoID, inInfo);
+				edsdkerr = EDSDK.EdsGetDispInfoData(mCamera.getCameraRef(), inDispInfoID, dispInfo);
 
 				//Error checking
 				EOSException.throwIfSDKError_( edsdkerr );
 				
-				if (inInfo != null) {
-					switch( inInfo.mType ) {
+				if (dispInfo != null) {
+					switch( dispInfo.mType ) {
 					case DispInfoType_Int32:
 						// The state is taken only for display info id 0; other Int32 results are
 						// dropped.
-						if (inDispInfoID == 0) {
-							mState = inInfo.mState;
+						if (inDispInfoID == EOSDispInfo.EOS_DispInfoId_State) {
+							mState = dispInfo.mState;
 						}
 						break;
 					case DispInfoType_Standard:
-						mKind = inInfo.mKind;
-						mValue = inInfo.mValue;
+						mKind = dispInfo.mKind;
+						mValue = dispInfo.mValue;
 						break;
 					default:
 						break;

@@ -31,11 +31,11 @@ namespace com.selnevel.eos
 				}
 				EOSException.throwIfSDKError_(err);
 			}
-			catch (EOSException sn2)
+			catch (EOSException e)
 			{
-				mError = sn2.Error;
+				mError = e.Error;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				mError = EOSError.UNKNOWNERROR;
 			}

@@ -11,7 +11,7 @@ namespace com.selnevel.eos
 		public EOSNotifySizeOfPartialDataTransferCommand(EOSCamera inCamera, long inImportSize, long inDownloadedSize) : base(inCamera)
 		{
 			// The task must exist before execute() can be called, so it is created first.
-			InitBlock();
+			createTask();
 
 			mImportSize = inImportSize;
 			mDownloadedSize = inDownloadedSize;
@@ -28,7 +28,7 @@ namespace com.selnevel.eos
 			{
 				mError = e.Error;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				mError = EOSError.UNKNOWNERROR;
 			}
@@ -50,27 +50,27 @@ namespace com.selnevel.eos
 			}
 		}
 		protected internal IThreadRunnable mTask;
-		private void InitBlock()
+		private void createTask()
 		{
-			mTask = new AnonymousClassRunnable1(this);
+			mTask = new NotifyRunnable(this);
 		}
-		internal class AnonymousClassRunnable1 : IThreadRunnable
+		internal class NotifyRunnable : IThreadRunnable
 		{
-			private void InitBlock(EOSNotifySizeOfPartialDataTransferCommand enclosingInstance)
+			private void setCommand(EOSNotifySizeOfPartialDataTransferCommand inCommand)
 			{
-				this.enclosingInstance = enclosingInstance;
+				this.mCommand = inCommand;
 			}
-			private EOSNotifySizeOfPartialDataTransferCommand enclosingInstance;
-			public EOSNotifySizeOfPartialDataTransferCommand Enclosing_Instance
+			private EOSNotifySizeOfPartialDataTransferCommand mCommand;
+			public EOSNotifySizeOfPartialDataTransferCommand Command
 			{
 				get
 				{
-					return enclosingInstance;
+					return mCommand;
 				}
 			}
-			public AnonymousClassRunnable1(EOSNotifySizeOfPartialDataTransferCommand enclosingInstance)
+			public NotifyRunnable(EOSNotifySizeOfPartialDataTransferCommand inCommand)
 			{
-				InitBlock(enclosingInstance);
+				setCommand(inCommand);
 			}
 			/// <summary>
 			/// The error is cleared before each run, so a stale error never outlives a retry.
@@ -78,9 +78,9 @@ namespace com.selnevel.eos
 			/// </summary>
 			public virtual void Run()
 			{
-				Enclosing_Instance.mError = EOSError.NOERR;
-				Enclosing_Instance.executeCommand();
-				Enclosing_Instance.notifyCompletion(!Enclosing_Instance.Concurrent);
+				Command.mError = EOSError.NOERR;
+				Command.executeCommand();
+				Command.notifyCompletion(!Command.Concurrent);
 			}
 		}
 	}

@@ -27,7 +27,7 @@ namespace com.selnevel.eos
 			{
 				mError = e.Error;
 			}
-			catch (Exception e)
+			catch (Exception)
 			{
 				mError = EOSError.UNKNOWNERROR;
 			}

@@ -22,7 +22,7 @@ namespace com.selnevel.eos
 			{
 				int err = EDSDK.EDS_ERR_OK;
 				// BLE Pairing
-				if(mRequest == 2)
+				if(mRequest == EOSCamera.EOS_REQUEST_BLE_PAIRING)
 				{
 					// Only request 2 reaches the camera; any other value leaves err at OK, so the
 					// command ends with no error.

@@ -37,9 +37,9 @@ namespace com.selnevel.eos
 				// error.
 				if (gpsTagObjectList != null)
 				{
-					foreach (EDSDK.GpsTagObject tmp in gpsTagObjectList)
+					foreach (EDSDK.GpsTagObject gpsTag in gpsTagObjectList)
 					{
-						mGpsTagObjects.Add(new EOSData.EOSGpsTagObject(tmp.mObjectHandle, tmp.mUTCTime));
+						mGpsTagObjects.Add(new EOSData.EOSGpsTagObject(gpsTag.mObjectHandle, gpsTag.mUTCTime));
 					}
 				}
 			}

@@ -31,7 +31,6 @@ namespace com.selnevel.eos
 			try
 			{
 				EDSDK.EdsDirectoryItemInfo dirItemInfo;
-				EDSDK.ObjectContainer objectContainer = new EDSDK.ObjectContainer();
 				int err = EDSDK.EdsGetDirectoryItemInfo(mRef, out dirItemInfo);
 				EOSException.throwIfSDKError_(err);
 

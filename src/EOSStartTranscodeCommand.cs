@@ -42,8 +42,7 @@ namespace com.selnevel.eos
 					if (err != EDSDK.EDS_ERR_OK) EDSDK.EdsRelease(dirItemRef);
 					EOSException.throwIfSDKError_(err);
 
-					EDSDK.DirectoryItemInfo tmp = new EDSDK.DirectoryItemInfo(dirItemInfo);
-					mTransCodeItem = new EOSItem(tmp);
+					mTransCodeItem = new EOSItem(new EDSDK.DirectoryItemInfo(dirItemInfo));
 
 					EOSException.throwIfNull_(mTransCodeItem);
 					mTransCodeItem.setDirectoryItemRef(dirItemRef);
