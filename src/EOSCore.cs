@@ -177,7 +177,7 @@ namespace com.selnevel.eos
         /// The log file aesdklog.txt is read, written, deleted and copied under this directory by
         /// setOption.
         /// </summary>
-        string mCasheDir = Path.GetTempPath();
+        string mCacheDir = Path.GetTempPath();
 
         private EOSCore()
         {
@@ -189,7 +189,7 @@ namespace com.selnevel.eos
 
         public string getCacheDir()
         {
-            return mCasheDir;
+            return mCacheDir;
         }
 
         public SynchronizationContext getUiSyncContext()
@@ -199,26 +199,22 @@ namespace com.selnevel.eos
 
         public List<Dictionary<string, object>> getDetectCameraList()
         {
-            IntPtr cameraList = EDSDK.OBJ_NULL;
-            IntPtr camera = EDSDK.OBJ_NULL;
             int err = 0;
 
             try
             {
-                EDSDK.ObjectContainer lObjectContainer = new EDSDK.ObjectContainer();
-
                 // mDetectCameraList is null until initialize runs, so Clear throws here and the
                 // catch below returns null.
                 mDetectCameraList.Clear();
 
                 List<EDSDK.EdsDeviceInfo> edsDeviceList = new List<EDSDK.EdsDeviceInfo>();
-                IntPtr ref_camera_list = IntPtr.Zero;
-                IntPtr ref_camera = IntPtr.Zero;
+                IntPtr cameraListRef = IntPtr.Zero;
+                IntPtr cameraRef = IntPtr.Zero;
                 int count = 0;
-                err = EDSDK.EdsGetCameraList(out ref_camera_list);
+                err = EDSDK.EdsGetCameraList(out cameraListRef);
                 if (err == EDSDK.EDS_ERR_OK)
                 {
-                    err = EDSDK.EdsGetChildCount(ref_camera_list, out count);
+                    err = EDSDK.EdsGetChildCount(cameraListRef, out count);
                 }
 
                 // The loop stops at the first native error, but devices already collected are
@@ -229,11 +225,11 @@ namespace com.selnevel.eos
 
                     if (err == EDSDK.EDS_ERR_OK)
                     {
-                        err = EDSDK.EdsGetChildAtIndex(ref_camera_list, index, out ref_camera);
+                        err = EDSDK.EdsGetChildAtIndex(cameraListRef, index, out cameraRef);
                     }
                     if (err == EDSDK.EDS_ERR_OK)
                     {
-                        err = EDSDK.EdsGetDeviceInfo(ref_camera, out lEdsDeviceInfo);
+                        err = EDSDK.EdsGetDeviceInfo(cameraRef, out lEdsDeviceInfo);
                     }
 
                     if (err == EDSDK.EDS_ERR_OK)
@@ -243,23 +239,23 @@ namespace com.selnevel.eos
                         // matches on this string.
                         if (lEdsDeviceInfo.reserved != 0)
                         {
-                            lEdsDeviceInfo.szPortName = ref_camera.ToString("X");
+                            lEdsDeviceInfo.szPortName = cameraRef.ToString("X");
                         }
                         edsDeviceList.Add(lEdsDeviceInfo);
                     }
                     // Each child reference is released even when its device info could not be
                     // read.
-                    if (ref_camera != System.IntPtr.Zero)
+                    if (cameraRef != System.IntPtr.Zero)
                     {
-                        EDSDK.EdsRelease(ref_camera);
+                        EDSDK.EdsRelease(cameraRef);
                     }
                 }
 
                 // The list handle is released before the loop below, which uses only the copied
                 // EdsDeviceInfo values.
-                if (ref_camera_list != System.IntPtr.Zero)
+                if (cameraListRef != System.IntPtr.Zero)
                 {
-                    EDSDK.EdsRelease(ref_camera_list);
+                    EDSDK.EdsRelease(cameraListRef);
                 }
 
                 if (edsDeviceList.Count > 0)
@@ -269,19 +265,19 @@ namespace com.selnevel.eos
                         Dictionary<string, object> lDetectCameraInfo = new Dictionary<string, object>();
                         // The model ID is reserved XORed with a fixed constant. The same reserved
                         // value always gives the same model ID.
-                        uint mModelIdcamera = 0x31247E3B ^ dev.reserved;
+                        uint modelId = 0x31247E3B ^ dev.reserved;
                         // ModelID
-                        lDetectCameraInfo[EOS_DETECT_CAMERA_MODEL_ID] = mModelIdcamera;
+                        lDetectCameraInfo[EOS_DETECT_CAMERA_MODEL_ID] = modelId;
 
                         // Only devices with DeviceSubType 1 get a USB product ID entry. Readers
                         // must check ContainsKey before using EOS_DETECT_CAMERA_USB_ID.
                         if (dev.DeviceSubType == 1)
                         {
                             uint productId;
-                            EDSDK.EdsGetDeviceUsbProductID(mModelIdcamera, out productId);
+                            EDSDK.EdsGetDeviceUsbProductID(modelId, out productId);
                             // The future-camera model ID overrides whatever the lookup returned,
                             // and it always reports 0xFFFE.
-                            if (mModelIdcamera == EOS_MODELID_FUTURE_CAMERA)
+                            if (modelId == EOS_MODELID_FUTURE_CAMERA)
                             {
                                 productId = 0xFFFE;
                             }
@@ -297,7 +293,7 @@ namespace com.selnevel.eos
                     }
                 }
             }
-            catch (Exception lException)
+            catch (Exception)
             {
                 // After any exception the field itself becomes null, so later calls also return
                 // null until initialize creates a new list.
@@ -340,10 +336,7 @@ namespace com.selnevel.eos
         public static bool isMainthread()
         {
 
-            bool isMain = false;
-            isMain = (Thread.CurrentThread.ManagedThreadId == sMainThreadId);
-
-            return isMain;
+            return Thread.CurrentThread.ManagedThreadId == sMainThreadId;
         }
 
         public EOSError initialize()
@@ -367,7 +360,7 @@ namespace com.selnevel.eos
                     // startup.
                     EOSCamera.deleteAllCacheFiles();
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
 
@@ -380,8 +373,6 @@ namespace com.selnevel.eos
                 mCameraHistoryList = loadCameraHistoryList();
                 // Initialize EDSDK
                 int lErr = EDSDK.EdsInitializeSDK();
-                EOSException.throwIfSDKError_(lErr);
-
                 EOSException.throwIfSDKError_(lErr);
 
                 // Set CameraAdd event handler
@@ -408,7 +399,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -422,7 +413,7 @@ namespace com.selnevel.eos
             try
             {
                 // terminate without a prior successful initialize fails with this SDK error code.
-                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000101));
+                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NO_INITIALIZED_SDK));
 
                 // The disconnected event is fired while mConnectedCamera still refers to the
                 // camera, and the reference is cleared afterwards.
@@ -460,7 +451,7 @@ namespace com.selnevel.eos
                 {
                     EOSCamera.deleteAllCacheFiles();
                 }
-                catch (Exception e)
+                catch (Exception)
                 {
                 }
                 // The worker loops stop only after the native SDK has been shut down.
@@ -475,7 +466,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -505,8 +496,8 @@ namespace com.selnevel.eos
             try
             {
                 // A null identifier is rejected before any state changes.
-                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000101));
-                EOSException.throwIfNull_(inCameraIdentifier, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000103));
+                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NO_INITIALIZED_SDK));
+                EOSException.throwIfNull_(inCameraIdentifier, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_CAMERA_PARAMETER));
 
                 // Only one connected camera is allowed at a time through this path.
                 EOSException.throwIf_((mConnectedCamera != null) && (mConnectedCamera.isConnected()), EOSError.SEQUENCEERROR);
@@ -597,7 +588,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -610,13 +601,13 @@ namespace com.selnevel.eos
             EOSError result = EOSError.NOERR;
             try
             {
-                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000101));
+                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NO_INITIALIZED_SDK));
                 EOSException.throwIfNull_(inCamera, EOSError.PARAMERROR);
                 // inOption must be 0 (normal) or 1 (wireless off). Anything else gives PARAMERROR.
                 EOSException.throwIf_((inOption < EOS_DISCONNECT_OPTION_NORMAL) || (EOS_DISCONNECT_OPTION_CAMERA_WIRELESS_OFF < inOption), EOSError.PARAMERROR);
 
 
-                if (result.ErrorID == EOSError.EOS_ERR_OK || result.ErrorID == 0x80)
+                if (result.ErrorID == EOSError.EOS_ERR_OK || result.ErrorID == EOSError.EOS_ERR_DEVICE_NOT_FOUND)
                 {
                     // A camera that is already disconnected is a no-op and returns NOERR.
                     if (inCamera.isConnected())
@@ -633,7 +624,7 @@ namespace com.selnevel.eos
                         {
                             // The event, list removal and clearing happen only once the native
                             // reference is already gone.
-                            if ((mConnectedCamera != null) && ((IntPtr)mConnectedCamera.getCameraRef() == EDSDK.OBJ_NULL))
+                            if ((mConnectedCamera != null) && (mConnectedCamera.getCameraRef() == EDSDK.OBJ_NULL))
                             {
                                 /** event occurs after the camera is disconnected. */
                                 EOSEvent event_ = new EOSEvent(EOSEvent.EventID.EOS_EVENT_CAMERA_DISCONNECTED, mConnectedCamera);
@@ -652,7 +643,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -666,8 +657,8 @@ namespace com.selnevel.eos
 
             try
             {
-                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000101));
-                EOSException.throwIf_(mInitiatorGUID == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000101));
+                EOSException.throwIf_(!mInitialized, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NO_INITIALIZED_SDK));
+                EOSException.throwIf_(mInitiatorGUID == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NO_INITIALIZED_SDK));
 
                 // Only the flag is stored here. isSearchCamera reports it.
                 mIsSearchCamera = inOnoff;
@@ -680,7 +671,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -698,39 +689,39 @@ namespace com.selnevel.eos
             EOSEvent event_ = new EOSEvent(EOSEvent.EventID.EOS_EVENT_CAMERA_DETECTED, eosCore.getDetectCameraList());
             EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CORE_EVENT, inContext, event_);
 
-            EDSDK.EdsRelease((IntPtr)inCamera);
+            EDSDK.EdsRelease(inCamera);
         }
 
         private Dictionary<string, object> getUPnPConnectionInfoFromCamera(IntPtr inUPnPCameraRef)
         {
             int lErr;
-            Dictionary<string, object> retList = new Dictionary<string, object>();
+            Dictionary<string, object> info = new Dictionary<string, object>();
 
-            EDSDK.UPnPDeviceInfo m_upnp = new EDSDK.UPnPDeviceInfo();
-            lErr = EDSDK.EdsGetUPnPDeviceInfo(inUPnPCameraRef, out m_upnp);
+            EDSDK.UPnPDeviceInfo deviceInfo = new EDSDK.UPnPDeviceInfo();
+            lErr = EDSDK.EdsGetUPnPDeviceInfo(inUPnPCameraRef, out deviceInfo);
 
             if (0 == lErr)
             {
-                retList[EOS_DETECT_CAMERA_NAME] = m_upnp.mFriendlyName;
-                retList[EOS_DETECT_CAMERA_MAC_ADDRESS] = m_upnp.mMacAddress;
-                retList[EOS_DETECT_CAMERA_IP_ADDRESS] = m_upnp.mIPAddress;
-                retList[EOS_DETECT_CAMERA_NICK_NAME] = m_upnp.mNickName;
+                info[EOS_DETECT_CAMERA_NAME] = deviceInfo.mFriendlyName;
+                info[EOS_DETECT_CAMERA_MAC_ADDRESS] = deviceInfo.mMacAddress;
+                info[EOS_DETECT_CAMERA_IP_ADDRESS] = deviceInfo.mIPAddress;
+                info[EOS_DETECT_CAMERA_NICK_NAME] = deviceInfo.mNickName;
                 //ペアリング判定
-                bool result = true;
+                bool isPaired = true;
                 // The 16 bytes compared are those of Guid.ToByteArray, whose first three fields
                 // are little-endian. The camera's UUID bytes must use the same order to match.
-                if (!isSupportOldInitiatorGUID(m_upnp.mInitiatorUUID, mInitiatorGUID))
+                if (!isSupportOldInitiatorGUID(deviceInfo.mInitiatorUUID, mInitiatorGUID))
                 {
-                    byte[] initiateByte = getGUIDStringToByteArray(mInitiatorGUID);
-                    for (int i = 0; result && i < 16; i++)
-                        result = initiateByte[i] == m_upnp.mInitiatorUUID[i];
+                    byte[] initiatorGuidBytes = getGUIDStringToByteArray(mInitiatorGUID);
+                    for (int i = 0; isPaired && i < 16; i++)
+                        isPaired = initiatorGuidBytes[i] == deviceInfo.mInitiatorUUID[i];
                 }
                 // The flag is the match, so it is true when the camera's initiator UUID is this
                 // client's GUID.
-                retList[EOS_DETECT_CAMERA_PAREING] = result;
+                info[EOS_DETECT_CAMERA_PAREING] = isPaired;
             }
 
-            return retList;
+            return info;
 
         }
 
@@ -840,8 +831,8 @@ namespace com.selnevel.eos
             if ((mConnectedCamera != null)
                 && (mConnectedCamera.getCameraRef() == inCamera))
             {
-                int wk = EDSDK.EdsGetPtpCameraEvent(inCamera, 0);
-                isSend = (wk == 0xFFFFFFFF) ? true : false;
+                int err = EDSDK.EdsGetPtpCameraEvent(inCamera, 0);
+                isSend = (err == 0xFFFFFFFF);
             }
             if (isSend)
             {
@@ -858,10 +849,9 @@ namespace com.selnevel.eos
         /// </summary>
         public static uint IsSupportCamera(int inUsbID)
         {
-            int SupportUsbID; 
-            int err 
-                = EDSDK.EdsIsSupportCamera(inUsbID, out SupportUsbID);
-            if ((err == EDSDK.EDS_ERR_OK) && (SupportUsbID == inUsbID))
+            int supportedUsbID;
+            int err = EDSDK.EdsIsSupportCamera(inUsbID, out supportedUsbID);
+            if ((err == EDSDK.EDS_ERR_OK) && (supportedUsbID == inUsbID))
                 return 1;//サポート
             return EOS_MODELID_FUTURE_CAMERA;//未サポート
         }
@@ -879,8 +869,7 @@ namespace com.selnevel.eos
                     EOSCamera.enablePrivateKey();
                     break;
                 case EOS_OPTION_LOG:
-                    // The error code used here is the numeric value of EOS_OPTION_DELETE_LOG.
-                    EOSException.throwIf_(inValue == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
+                    EOSException.throwIf_(inValue == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
 
                     /** add LogSetting */
                     int lLogSwitch = ((Dictionary<string, int>)inValue)[LOG_OUTPUT_ON_OFF];
@@ -927,30 +916,30 @@ namespace com.selnevel.eos
                 case EOS_OPTION_DELETE_LOG:
                     {
                         string lAESdkLog = getInstance().getCacheDir() + "/aesdklog.txt";
-                        // A missing log file is reported with code 34.
-                        EOSException.throwIf_(!File.Exists(lAESdkLog), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 34));
+                        // A missing log file is reported as EOS_ERR_FILE_NOT_FOUND.
+                        EOSException.throwIf_(!File.Exists(lAESdkLog), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_FILE_NOT_FOUND));
                         int err = EDSDK.DeleteLogFile(lAESdkLog);
                         EOSException.throwIfSDKError_(err);
                     }
                     break;
                 case EOS_OPTION_COPY_LOG:
                     {
-                        EOSException.throwIf_(inValue == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
+                        EOSException.throwIf_(inValue == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
                         string lAESdkLog = getInstance().getCacheDir() + "/aesdklog.txt";
-                        EOSException.throwIf_(!File.Exists(lAESdkLog), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 34));
+                        EOSException.throwIf_(!File.Exists(lAESdkLog), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_FILE_NOT_FOUND));
                         try
                         {
                             // File.Copy does not overwrite, so an existing destination raises
-                            // IOException and code 32.
+                            // IOException and EOS_ERR_FILE_IO_ERROR.
                             File.Copy(lAESdkLog, (string)inValue);
                         }
-                        catch (System.IO.FileNotFoundException lException)
+                        catch (System.IO.FileNotFoundException)
                         {
-                            result = new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_INTERNAL, 34);
+                            result = new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_INTERNAL, EOSError.EOS_ERR_FILE_NOT_FOUND);
                         }
-                        catch (System.IO.IOException lException)
+                        catch (System.IO.IOException)
                         {
-                            result = new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_INTERNAL, 32);
+                            result = new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_INTERNAL, EOSError.EOS_ERR_FILE_IO_ERROR);
                         }
                     }
                     break;
@@ -1001,7 +990,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -1103,7 +1092,7 @@ namespace com.selnevel.eos
             EOSError result = EOSError.NOERR;
             try
             {
-                EOSException.throwIf_(inString == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
+                EOSException.throwIf_(inString == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
 
                 EDSDK.OutputUserLog(inString);
 
@@ -1112,7 +1101,7 @@ namespace com.selnevel.eos
             {
                 result = e.Error;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -1125,8 +1114,8 @@ namespace com.selnevel.eos
             EOSError result = EOSError.NOERR;
             try
             {
-                EOSException.throwIf_(inTAG == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
-                EOSException.throwIf_(inString == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
+                EOSException.throwIf_(inTAG == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
+                EOSException.throwIf_(inString == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
 
                 EDSDK.OutputUserLogEx((int)inPriority, inTAG, inString);
 
@@ -1135,7 +1124,7 @@ namespace com.selnevel.eos
             {
                 result = e.Error;
             }
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -1184,7 +1173,7 @@ namespace com.selnevel.eos
 
         public int openUsbDevice(string inProductId)
         {
-            int err = 0x80;
+            int err = EOSError.EOS_ERR_DEVICE_NOT_FOUND;
 
             if (mUsbAdapter != null)
             {
@@ -1203,10 +1192,7 @@ namespace com.selnevel.eos
         {
             EDSDK.USBDeviceInfo info = null;
 
-            if (mUsbAdapter != null)
-            {
-            }
-            else
+            if (mUsbAdapter == null)
             {
                 // Entries are matched by the port name set in getDetectCameraList. If nothing
                 // matches, null is returned. If the list is null this throws.
@@ -1220,8 +1206,7 @@ namespace com.selnevel.eos
                         {
                             // The ID is stored boxed as uint and must be unboxed as uint. Values
                             // above int.MaxValue make Convert.ToInt32 throw OverflowException.
-                            UInt32 uvalue = (uint)item[EOS_DETECT_CAMERA_USB_ID];
-                            info.mProductId = Convert.ToInt32(uvalue);
+                            info.mProductId = Convert.ToInt32((uint)item[EOS_DETECT_CAMERA_USB_ID]);
                         }
                         info.mDeviceName = (string)item[EOS_DETECT_CAMERA_NAME];
                         break;
@@ -1254,10 +1239,10 @@ namespace com.selnevel.eos
             try
             {
                 // EDSDK.SetOption()にてDirectConnectモードが設定されていない場合は固定IP機能を使用できない 
-                EOSException.throwIf_(sIsDirectConnect == false, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 7));
-                EOSException.throwIf_(inIPAddress == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
-                EOSException.throwIf_(inMacAddress == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
-                EOSException.throwIf_(inCameraName == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOS_OPTION_DELETE_LOG));
+                EOSException.throwIf_(sIsDirectConnect == false, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_NOT_SUPPORTED));
+                EOSException.throwIf_(inIPAddress == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
+                EOSException.throwIf_(inMacAddress == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
+                EOSException.throwIf_(inCameraName == null, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_PARAMETER));
 
                 EOSCommand lCommand = new EOSCommand(EOSCommand.EOS_CommandID.Command);
 
@@ -1318,7 +1303,7 @@ namespace com.selnevel.eos
                 result = e.Error;
             }
             // Unexpected Error
-            catch (Exception e)
+            catch (Exception)
             {
                 result = EOSError.UNKNOWNERROR;
             }
@@ -1329,14 +1314,14 @@ namespace com.selnevel.eos
         public static bool isSupportOldInitiatorGUID(byte[] inUPnPInitiatorUUID, string initiatorGUID)
         {
             bool result = false;
-            string str = Convert.ToString(inUPnPInitiatorUUID);
-            if (str.IndexOf("-") == 8)
+            string uuidText = Convert.ToString(inUPnPInitiatorUUID);
+            if (uuidText.IndexOf("-") == 8)
             {
-                bool some = true;
-                byte[] initiateByte = getGUIDStringToByteArray(initiatorGUID);
-                for (int i = 0; some && i < 16; i++)
-                    some = initiateByte[i] == inUPnPInitiatorUUID[i];
-                result = some;
+                bool isSame = true;
+                byte[] initiatorGuidBytes = getGUIDStringToByteArray(initiatorGUID);
+                for (int i = 0; isSame && i < 16; i++)
+                    isSame = initiatorGuidBytes[i] == inUPnPInitiatorUUID[i];
+                result = isSame;
             }
             return result;
         }
@@ -1347,8 +1332,7 @@ namespace com.selnevel.eos
         /// </summary>
         public static byte[] getGUIDStringToByteArray(string initiatorGUID)
         {
-            Guid guid0 = new Guid(initiatorGUID);
-            return guid0.ToByteArray();
+            return new Guid(initiatorGUID).ToByteArray();
         }
     }
 }
