@@ -13,15 +13,15 @@ namespace com.selnevel.eos
 	 *   the instance is no longer available.
 	 * - Use the startLiveView() method to start LiveView. To do so, the LiveView conditions of the camera
 	 *   must have been met. (To meet the conditions, use the
-	 *   EOSLiveViewState.getLiveViewMode().and EOSLiveViewState.getDisplayDevice(). methods.)
+	 *   EOSLiveViewState.getLiveViewMode() method and the EOSLiveViewState.DeviceValue property.)
 	 * - Use the stopLiveView() method to end LiveView.
-	 * - To retrieve LiveView images, you are required to declare the EOSEventListener interface and
-	 *   register it in the event listener with EOSEventBroadcaster.addListener(). LiveView images will
-	 *   then be included in the EOSEvent parameter value of the onCameraEvent method and notified with event
+	 * - To retrieve LiveView images, you are required to write an EOSEventListener delegate and
+	 *   register it with EOSEventBroadcaster.addEventListener(). LiveView images will then be included
+	 *   in the EOSEvent argument of the listener and notified with event
 	 *   EOSEvent.EventID.EOS_EVENT_LIVE_VIEW_UPDATE.
 	 * - If LiveView conditions (or the camera condition) are changed for some reason, the conditionUpdate()
-	 *   method must be called. The life view conditions changed could be EOSLiveViewState.getLiveViewMode()
-	 *   and EOSLiveViewState.getDisplayDevice(). 
+	 *   method must be called. The live view conditions changed could be EOSLiveViewState.getLiveViewMode()
+	 *   and EOSLiveViewState.DeviceValue.
 	 */
 	class EOSLiveViewManager
 	{
@@ -50,7 +50,7 @@ namespace com.selnevel.eos
 
 		private EOSLiveViewManager() // private so it can only happen from the static singleton instance
 		{
-			mLiveViewMode = 0;
+			mLiveViewMode = EOSData.EOS_LIVEVIEW_MODE_NORMAL;
 		}
 
 		/* Start the LiveView thread
@@ -211,9 +211,9 @@ namespace com.selnevel.eos
 						// Mode 1 waits up to 1000 ms between frame requests, other non-2 modes 10
 						// ms, and mode 2 requests no frames at all. A signaled event cuts any of
 						// these waits short.
-						if (liveViewMode != 2)
+						if (liveViewMode != EOSData.EOS_LIVEVIEW_MODE_SUSPEND)
 						{
-							if (liveViewMode == 1)
+							if (liveViewMode == EOSData.EOS_LIVEVIEW_MODE_ECO)
 							{
 								processorResetEvent.WaitOne(1000);
 							}
@@ -229,12 +229,11 @@ namespace com.selnevel.eos
 								// Posted only if no download is already queued, so a slow camera
 								// never builds up a backlog of frame requests.
 								EOSCommandProcessor.getInstance().postCommandIfAbsent(downloadEvfCommand, downloadEvfCommand.getLevel() == EOSCommandProcessor.EOS_COMMAND_OBTAIN_LIVEVIEW);
-								downloadEvfCommand = null;
 							}
 						}
 						else
 						{
-							if (mLiveViewMode == 2)
+							if (mLiveViewMode == EOSData.EOS_LIVEVIEW_MODE_SUSPEND)
 							{
 								processorResetEvent.WaitOne();
 							}
@@ -299,8 +298,7 @@ namespace com.selnevel.eos
 							// copy anything they keep.
 							EOSCore.getInstance().getUiSyncContext().Post(delegate (object state)
 							{
-								EOSData.EOSLiveViewData data = liveViewData;
-								EOSEvent e = new EOSEvent(EOSEvent.EventID.EOS_EVENT_LIVE_VIEW_UPDATE, data);
+								EOSEvent e = new EOSEvent(EOSEvent.EventID.EOS_EVENT_LIVE_VIEW_UPDATE, liveViewData);
 								EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, EOSCore.getInstance().getConnectedCamera(), e);
 								liveViewData.Dispose();
 							}, null);
@@ -311,7 +309,7 @@ namespace com.selnevel.eos
 				{
 					mError = e.Error;
 				}
-				catch (Exception e)
+				catch (Exception)
 				{
 					mError = EOSError.UNKNOWNERROR;
 				}
