@@ -110,7 +110,7 @@ namespace com.selnevel.eos {
         private IntPtr mCtgRef;
         
         private string mCameraName = null;
-        private string mSerialNaumber = null;
+        private string mSerialNumber = null;
 
         private volatile bool mIsConnected;
         
@@ -349,11 +349,11 @@ namespace com.selnevel.eos {
          * @param inCameraInfo カメラ情報
          */
         public EOSCamera(Dictionary<string, object> inCameraInfo) {
-            if (inCameraInfo != null) mCameraName = (string)inCameraInfo["EOS_DETECT_CAMERA_NAME"];
-            if (inCameraInfo != null) mMacAddress = (string)inCameraInfo["EOS_DETECT_CAMERA_MAC_ADDRESS"];
-            if (inCameraInfo != null) mCameraNickName = (string)inCameraInfo["EOS_DETECT_CAMERA_NICK_NAME"];
-            if (inCameraInfo != null) mProductId = inCameraInfo.ContainsKey("EOS_DETECT_CAMERA_USB_ID") ? (string)inCameraInfo["EOS_DETECT_CAMERA_USB_ID"] : null;
-            if (inCameraInfo != null) mPortName = inCameraInfo.ContainsKey("EOS_DETECT_CAMERA_PORT_NAME") ? (string)inCameraInfo["EOS_DETECT_CAMERA_PORT_NAME"] : null;
+            if (inCameraInfo != null) mCameraName = (string)inCameraInfo[EOSCore.EOS_DETECT_CAMERA_NAME];
+            if (inCameraInfo != null) mMacAddress = (string)inCameraInfo[EOSCore.EOS_DETECT_CAMERA_MAC_ADDRESS];
+            if (inCameraInfo != null) mCameraNickName = (string)inCameraInfo[EOSCore.EOS_DETECT_CAMERA_NICK_NAME];
+            if (inCameraInfo != null) mProductId = inCameraInfo.ContainsKey(EOSCore.EOS_DETECT_CAMERA_USB_ID) ? (string)inCameraInfo[EOSCore.EOS_DETECT_CAMERA_USB_ID] : null;
+            if (inCameraInfo != null) mPortName = inCameraInfo.ContainsKey(EOSCore.EOS_DETECT_CAMERA_PORT_NAME) ? (string)inCameraInfo[EOSCore.EOS_DETECT_CAMERA_PORT_NAME] : null;
             mIsConnected = false;
             mStorageInfoList = null;
             mCurrentStorageInfo = null;
@@ -474,7 +474,7 @@ namespace com.selnevel.eos {
          * @return
          */
         public string getSerialNaumber() {
-            return mSerialNaumber;
+            return mSerialNumber;
         }
 
         /**
@@ -613,7 +613,7 @@ namespace com.selnevel.eos {
                     return (int)mRecord.Data;
                 }
             }
-            return 0;
+            return EOS_RECORD_TYPE_OFF;
         }
 
         /**
@@ -639,7 +639,7 @@ namespace com.selnevel.eos {
                     return ((int[])mShowImageConfig.Data)[0];
                 }
             }
-            return 0;
+            return EOS_SHOW_LIMITED_MODE_ALL;
         }
         
         public Dictionary<int, EOSData.EOSCustomFunction> getCustomFunction() {
@@ -796,7 +796,7 @@ namespace com.selnevel.eos {
         }
 
         public bool getIsSupportResizeDownload() {
-            bool useCase = true;
+            bool isSupported = true;
 
             if (this.mIsDCIMLCamera)
             {
@@ -815,14 +815,14 @@ namespace com.selnevel.eos {
             case MODELID_K281:
             case MODELID_K285:
             case MODELID_K324:
-                useCase = false;
+                isSupported = false;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportSetRating() {
-            bool useCase = true;
+            bool isSupported = true;
             switch (this.mModelID)
             {
             case MODELID_EC397:
@@ -843,14 +843,14 @@ namespace com.selnevel.eos {
             case MODELID_K281:
             case MODELID_K285:
             case MODELID_K324:
-                useCase = false;
+                isSupported = false;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportTouchAFPosition() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (mModelID)
             {
             case MODELID_EC374:
@@ -868,14 +868,14 @@ namespace com.selnevel.eos {
             case MODELID_K355:
             case MODELID_K393:
 
-                useCase = true; // LiveView中にタッチによるAF合焦が有効
+                isSupported = true; // LiveView中にタッチによるAF合焦が有効
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportMPF() {
-            bool useCase = false;
+            bool isSupported = false;
             if (mIsDCIMLCamera)
             {
                 return true;
@@ -895,52 +895,52 @@ namespace com.selnevel.eos {
             case MODELID_EC407:
             case MODELID_EC410:
 
-                useCase = true; // MPF結合機能が使用可能
+                isSupported = true; // MPF結合機能が使用可能
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportPZA() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_K350:
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportMovieSwOnOff() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
                 case MODELID_K328:
                 case MODELID_K349:
                 case MODELID_K350:
                 
                 // 動画切替
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportWifiMovie() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
                 case MODELID_K328:
                 case MODELID_K349:
                 case MODELID_K350:
 
                 //Wi-fi動画
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportPushTransfer() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_EC397:
             case MODELID_EC399:
@@ -953,40 +953,40 @@ namespace com.selnevel.eos {
 
             case MODELID_K349:
             case MODELID_K350:
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportBLE() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_K349:
 
                 // BLE
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportShootAutoTransfer() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
                 case MODELID_K328:
                 case MODELID_K349:
                 case MODELID_K350:
 
                 // 撮影自動転送
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportTranscodeTransfer() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_EC397:
             case MODELID_EC401:
@@ -994,14 +994,14 @@ namespace com.selnevel.eos {
             case MODELID_EC410:
 
                 // トランスコード転送
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportGpsMobileLink() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_EC397:
             case MODELID_EC399:
@@ -1012,14 +1012,14 @@ namespace com.selnevel.eos {
             case MODELID_EC406:
             case MODELID_EC410:
                 // GPSモバイルリンク
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportCreativeShot() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
             case MODELID_EC399:
             case MODELID_EC401:
@@ -1028,14 +1028,14 @@ namespace com.selnevel.eos {
             case MODELID_EC410:
             
             // クリエイティブショット
-            useCase = true;
+            isSupported = true;
             break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportRawSave() {
-            bool useCase = true;
+            bool isSupported = true;
             switch (this.mModelID) {
             case MODELID_EC399:
             case MODELID_EC401:
@@ -1045,14 +1045,14 @@ namespace com.selnevel.eos {
             case MODELID_EC406:
                 
                 // RAWチェック
-                useCase = false;
+                isSupported = false;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public bool getIsSupportAutoFocus() {
-            bool useCase = true;
+            bool isSupported = true;
             switch (this.mModelID) {
             case MODELID_EC399:
             case MODELID_EC402:
@@ -1060,10 +1060,10 @@ namespace com.selnevel.eos {
             case MODELID_EC406:
 
                 // オートフォーカス接続
-                useCase = false;
+                isSupported = false;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
         
         public int typeOfExpCompCfn() {
@@ -1206,7 +1206,7 @@ namespace com.selnevel.eos {
          */
         public bool getIsImageAEMode() {
             int aeMode = -1;
-            bool flag = false;
+            bool isImageAEMode = false;
 
             // AE モードを取得
             lock (mAEMode) {
@@ -1228,28 +1228,28 @@ namespace com.selnevel.eos {
             case 22:
             case 23:
             case 24:
-                flag = true; // AE モードが一致
+                isImageAEMode = true; // AE モードが一致
                 break;
             }
 
-            return flag;
+            return isImageAEMode;
         }
 
         public bool getIsSupportRAWDispImageDownload() {
-            bool useCase = false;
+            bool isSupported = false;
             switch (this.mModelID) {
                 case MODELID_K328:
                 case MODELID_K349:
                 case MODELID_K350:
 
-                useCase = true;
+                isSupported = true;
                 break;
             }
-            return useCase;
+            return isSupported;
         }
 
         public EOSCameraAppSyncUseType getTypeOfCameraAppSyncUse() {
-            EOSCameraAppSyncUseType dataType = EOSCameraAppSyncUseType.EOS_CAMERA_APP_CONCURRENT_USE;
+            EOSCameraAppSyncUseType syncUseType = EOSCameraAppSyncUseType.EOS_CAMERA_APP_CONCURRENT_USE;
             if (mIsDCIMLCamera) {
                 return EOSCameraAppSyncUseType.EOS_CAMERA_APP_EXCLUSIVE_USE;
             }
@@ -1273,10 +1273,10 @@ namespace com.selnevel.eos {
             case MODELID_K355:
             case MODELID_K393:
             case MODELID_K404:
-                dataType = EOSCameraAppSyncUseType.EOS_CAMERA_APP_EXCLUSIVE_USE;
+                syncUseType = EOSCameraAppSyncUseType.EOS_CAMERA_APP_EXCLUSIVE_USE;
                 break;
             }
-            return dataType;
+            return syncUseType;
         }
 
         public int getTypeOfUserHadlingLvOnOff() {
@@ -1387,9 +1387,6 @@ namespace com.selnevel.eos {
             case MODELID_EC399:
             case MODELID_EC401:
             case MODELID_EC402:
-            // Timezone worked example: the low 16 bits hold minutes, so 540 gives 540 * 60 = 32400
-            // seconds. Daylight saving (SummerTime == 1) adds 3600, giving 36000. The seconds are
-            // then turned into ticks and added to the camera's UTC date.
             case MODELID_EC403:
             case MODELID_EC405:
             case MODELID_EC406:
@@ -1556,7 +1553,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
 
             return error;
@@ -1589,7 +1585,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -1620,7 +1615,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -1654,7 +1648,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -1695,7 +1688,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -1738,7 +1730,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -1756,13 +1747,13 @@ namespace com.selnevel.eos {
                 // A second init is refused once a database has been initialized. An existing
                 // database that is not yet initialized may still be replaced.
                 EOSException.throwIf_((mCameraItemDatabase != null && mCameraItemDatabase.getIsInitialized()), EOSError.SEQUENCEERROR);
-                EOSException.throwIfNull_(inStorageInfo, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000202));
+                EOSException.throwIfNull_(inStorageInfo, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INIT_DATABASE_NOT_EXSIST_TARGET));
 
                 EOSStorageInfo targetStorageInfo = inStorageInfo;
                 bool hasCatalog = inStorageInfo.hasCatalog();
                 // Any limited display mode other than ALL needs a catalog on the storage. Without
                 // one the call is rejected before any command is queued.
-                EOSException.throwIf_(((getShowLimitedMode() != EOS_SHOW_LIMITED_MODE_ALL) && (! hasCatalog)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000202));
+                EOSException.throwIf_(((getShowLimitedMode() != EOS_SHOW_LIMITED_MODE_ALL) && (! hasCatalog)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INIT_DATABASE_NOT_EXSIST_TARGET));
 
                 EOSDirectoryTreeCommand cmd = new EOSDirectoryTreeCommand(this, inStorageInfo.VolumeRef, EDSDK.OBJ_NULL);
                 cmd.setLevel(2);
@@ -1779,11 +1770,15 @@ namespace com.selnevel.eos {
                             if (getTimeZone().Data != null) {
                                 timeZone = (int)getTimeZone().Data;
                             }
-                            long timeZoneOfMs = (timeZone & 0x0000ffff) * 60L;
+                            // Timezone worked example: the low 16 bits hold minutes, so 540 gives
+                            // 540 * 60 = 32400 seconds. Daylight saving (SummerTime == 1) adds
+                            // 3600, giving 36000. The seconds are then turned into ticks and added
+                            // to the camera's UTC date.
+                            long timeZoneOffsetSeconds = (timeZone & 0x0000ffff) * 60L;
                             if (getSummerTime() == 1) {
-                                timeZoneOfMs += 3600;
+                                timeZoneOffsetSeconds += 3600;
                             }
-                            DateTime localTimeOfCamera = new DateTime(getUtcDate().Ticks + (timeZoneOfMs * TimeSpan.TicksPerSecond));
+                            DateTime localTimeOfCamera = new DateTime(getUtcDate().Ticks + (timeZoneOffsetSeconds * TimeSpan.TicksPerSecond));
                             info = new EOSItemDatabase.EOSShowLimitedInfo((int[])mShowImageConfig.Data, localTimeOfCamera);
                         }
 
@@ -1798,14 +1793,14 @@ namespace com.selnevel.eos {
                             // replaced by that held item.
                             if (oldDB != null) {
                                 //ハッシュコード一致時に、アイテムを引き継ぐ
-                                Dictionary<int, EOSItem> duplicateHash = new Dictionary<int, EOSItem>();
+                                Dictionary<int, EOSItem> heldItemsByHash = new Dictionary<int, EOSItem>();
                                 List<EOSItem> targetList = new List<EOSItem>();
                                 foreach (EOSItem item in oldDB.getItemList()) {
-                                    duplicateHash[item.hashCode()] = item;
+                                    heldItemsByHash[item.hashCode()] = item;
                                 }
-                                foreach (EOSItem item2 in cmdWrk.getItemList()) {
+                                foreach (EOSItem listedItem in cmdWrk.getItemList()) {
                                     EOSItem heldItem;
-                                    targetList.Add(duplicateHash.TryGetValue(item2.hashCode(), out heldItem) ? heldItem : item2);
+                                    targetList.Add(heldItemsByHash.TryGetValue(listedItem.hashCode(), out heldItem) ? heldItem : listedItem);
                                 }
                                 mCameraItemDatabase.setItems(targetList);
                             } else {
@@ -1829,7 +1824,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
 
             return error;
@@ -1871,7 +1865,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -1931,7 +1924,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -1985,7 +1977,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2005,7 +1996,7 @@ namespace com.selnevel.eos {
                 // A missing LiveView state is created from 0 so the mode can be stored before the
                 // camera reports one.
                 if (mLiveViewState.Data == null) {
-                    mLiveViewState.Data = new EOSData.EOSLiveViewState((object)0);
+                    mLiveViewState.Data = new EOSData.EOSLiveViewState(0);
                 }
                 ((EOSData.EOSLiveViewState)mLiveViewState.Data).setLiveViewMode(inMode);
                 EOSLiveViewManager.getInstance().conditionUpdate();
@@ -2061,7 +2052,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2094,7 +2084,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2117,18 +2106,18 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 state = item.getDownloadStateImage();
                 // Only an item that is idle (NONE) or already finished (DONE) may start a
                 // download. Any other state returns 0x10000204 and leaves that state untouched.
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
-                EOSException.throwIfNull_(item.getParentDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
+                EOSException.throwIfNull_(item.getParentDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
 
                 item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
                 // Set after the item is marked WAIT. If a cancel is pending, the catch below
                 // restores the item to DONE or NONE.
-                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 EOSDownloadImageCommand cmd = new EOSDownloadImageCommand(this, item, inPath, inProgress);
                 cmd.setLevel(3);
@@ -2144,7 +2133,7 @@ namespace com.selnevel.eos {
                         cmd.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_ORIGINAL);
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_IMAGE, cmd.Item);
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
-                    } else if (cmd.getError().ErrorID == 0x10000206) {
+                    } else if (cmd.getError().ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED) {
                         cmd.Item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
                         cmd.Item.setImagePath(null);
                     } else {
@@ -2160,13 +2149,12 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             // 0x10000204 is excluded because in that case the item's state belongs to the download
             // already running. Every other failure restores DONE if a file is cached, otherwise
             // NONE.
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateImage((item.getImagePath() != null) ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
             }
             return error;
@@ -2196,15 +2184,15 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 state = item.getDownloadStateThumbnail();
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
                 // Checked after the state check, so a cancelled retry on a busy item still reports
                 // 0x10000204.
-                EOSException.throwIf_(inCancel, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000206));
+                EOSException.throwIf_(inCancel, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED));
                 item.setDownloadStateThumbnail(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
-                if (0 < mThmComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mThmComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 Action<EOSError> userOperation = inOperation;
                 bool isSync = execSync;
@@ -2212,20 +2200,20 @@ namespace com.selnevel.eos {
                 cmd.setLevel(inRetry ? 1 : 2);
                 cmd.setCompletion((EOSCommand inCommand) => {
                     EOSDownloadThumbCommand cmdWrk = (EOSDownloadThumbCommand)inCommand;
-                    EOSError error_ = cmdWrk.getError();
-                    if (error_.ErrorID == 0) {
+                    EOSError result = cmdWrk.getError();
+                    if (result.ErrorID == 0) {
                         //成功の結果を返してきた場合
                         cmdWrk.Item.setThumbnailPath(cmdWrk.ThumbnailPath);
                         cmdWrk.Item.setDownloadStateThumbnail(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE);
                         cmdWrk.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_THUMBNAIL);
-                        cmdWrk.Item.setItemSupport(1);
+                        cmdWrk.Item.setItemSupport(EOSItem.EOS_ITEM_SUPPORT_OK);
         
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_THUMBNAIL, new EOSData.EOSDownloadThumbnail(cmdWrk.Item, cmdWrk.Image));
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, cmdWrk.Camera, evt);
-                    } else if (error_.ErrorID == 0xA106) {
+                    } else if (result.ErrorID == EOSError.EOS_ERR_MEMORYSTATUS_NOTREADY) {
                         //REPLY_MALFORMED が帰っていた場合リトライを実施する
                         cmdWrk.Item.setDownloadStateThumbnail(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
-                        error_ = this.downloadThumbnail(cmdWrk.Item, isSync, true, cmdWrk.isCancel(), userOperation);
+                        result = this.downloadThumbnail(cmdWrk.Item, isSync, true, cmdWrk.isCancel(), userOperation);
                     } else {
                         //失敗結果を返してきた場合
                         cmdWrk.Item.setDownloadStateThumbnail(
@@ -2236,7 +2224,7 @@ namespace com.selnevel.eos {
                     }
                     // The caller is not called back for the 0xA106 attempt. Only the retry's own
                     // completion reports a result.
-                    if (userOperation != null && error_.ErrorID != 0xA106) userOperation(error_);
+                    if (userOperation != null && result.ErrorID != EOSError.EOS_ERR_MEMORYSTATUS_NOTREADY) userOperation(result);
                 });
 
                 if (execSync) error = EOSCommandProcessor.getInstance().sendCommand(cmd);
@@ -2247,7 +2235,7 @@ namespace com.selnevel.eos {
                 error = EOSError.UNKNOWNERROR;
             }
 
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateThumbnail(
                     (item.getThumbnailPath() != null) ?
                     EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE :
@@ -2265,17 +2253,17 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 string suffix = EOSItem.getSuffix(item.getItemName());
                 // Previews exist only for items whose suffix is CR2 in any letter case. All others
                 // get 0x1000020B before the state changes.
-                EOSException.throwIf_(suffix.ToUpper() != "CR2", new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x1000020B));
+                EOSException.throwIf_(suffix.ToUpper() != "CR2", new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_REQEST_DOWNLOAD_NOT_CR2_ITEM));
                 state = item.getDownloadStateImage();
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
 
                 item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
-                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 // Models listed in getIsSupportRAWDispImageDownload use the RAW display-image
                 // command. All other models use the embedded-preview command.
@@ -2296,7 +2284,7 @@ namespace com.selnevel.eos {
                         cmd.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_PREVIEW);
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_IMAGE, cmd.Item);
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
-                    } else if (cmd.getError().ErrorID == 0x10000206) {
+                    } else if (cmd.getError().ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED) {
                         cmd.Item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
                         cmd.Item.setImagePath(null);
                     } else {
@@ -2314,7 +2302,7 @@ namespace com.selnevel.eos {
                 error = EOSError.UNKNOWNERROR;
             }
 
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateImage((item.getImagePath() != null) ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
             }
             return error;
@@ -2333,14 +2321,14 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
-                EOSException.throwIf_(item.getIsOtherCamera(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000208));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
+                EOSException.throwIf_(item.getIsOtherCamera(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_RESIZE_OTHER_CAMERA_ITEM));
                 state = item.getDownloadStateImage();
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
             
                 item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
-                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 EOSDownloadResizeImageCommand cmd = new EOSDownloadResizeImageCommand(this, item);
                 cmd.setLevel(3);
@@ -2352,7 +2340,7 @@ namespace com.selnevel.eos {
                         cmd.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_RESIZE);
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_IMAGE, cmd.Item);
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
-                    } else if (cmd.getError().ErrorID == 0x10000206) {
+                    } else if (cmd.getError().ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED) {
                         cmd.Item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
                         cmd.Item.setImagePath(null);
                     } else {
@@ -2367,10 +2355,9 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
 
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateImage((item.getImagePath() != null) ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
             }
             return error;
@@ -2383,13 +2370,13 @@ namespace com.selnevel.eos {
             
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 state = item.getDownloadStateMpf();
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
                 
                 item.setDownloadStateMpf(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
-                if (0 < mMpfComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mMpfComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 EOSDownloadMpfImageCommand cmd = new EOSDownloadMpfImageCommand(this, item, inProgress);
                 cmd.setLevel(3);
@@ -2401,7 +2388,7 @@ namespace com.selnevel.eos {
                         cmd.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_MPF);
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_MPF, cmd.Item);
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
-                    } else if (cmd.getError().ErrorID == 0x10000206) {
+                    } else if (cmd.getError().ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED) {
                         cmd.Item.setDownloadStateMpf(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
                         cmd.Item.setMpfPath(null);
                     } else {
@@ -2417,10 +2404,9 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
 
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateMpf((item.getMpfPath() != null) ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
             }
             return error;
@@ -2438,15 +2424,15 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
-                EOSException.throwIf_((item.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_MOVIE), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(item, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
+                EOSException.throwIf_((item.getItemType() != EOSItem.ItemType.EOS_ITEM_TYPE_MOVIE), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 // The state before the download is captured here. The completion restores it,
                 // because a partial movie is kept as a temp file rather than as a finished image.
                 EOSItem.DownloadState state = item.getDownloadStateImage();
-                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000204));
+                EOSException.throwIf_(((state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE) && (state != EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE)), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM));
                 item.setDownloadStateImage(EOSItem.DownloadState.EOS_DOWNLOAD_STATE_WAIT);
 
-                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(0x10000207);
+                if (0 < mRszComdLockCount) EOSException.throwIfSDKError_(EOSError.EOS_ERR_COMMAND_CANCELED);
 
                 EOSDownloadPartialMovieCommand cmd = new EOSDownloadPartialMovieCommand(this, item, inProgress);
                 cmd.setLevel(3);
@@ -2457,7 +2443,7 @@ namespace com.selnevel.eos {
                         cmd.Item.setDownloadedType(EOSItem.DownloadedType.EOS_DOWNLOADED_TYPE_PARTIAL_MOVIE);
                         EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DOWNLOAD_PARTIAL_MOVIE, cmd.Item);
                         EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
-                    } else if (cmd.getError().ErrorID == 0x10000206) {
+                    } else if (cmd.getError().ErrorID == EOSError.EOS_ERR_DOWNLOAD_USER_CANCELED) {
                         cmd.Item.setImagePath(null);
                     }
                     cmd.Item.setDownloadStateImage(state);
@@ -2471,10 +2457,9 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
-            if ((error.ErrorID != 0) && (error.ErrorID != 0x10000204) && (item != null)) {
+            if ((error.ErrorID != 0) && (error.ErrorID != EOSError.EOS_ERR_DOWNLOADING_SAME_ITEM) && (item != null)) {
                 item.setDownloadStateImage((item.getImagePath() != null) ? EOSItem.DownloadState.EOS_DOWNLOAD_STATE_DONE : EOSItem.DownloadState.EOS_DOWNLOAD_STATE_NONE);
             }
             return error;
@@ -2492,9 +2477,9 @@ namespace com.selnevel.eos {
             try {
                 // デバイスに対する設定
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 // The delete-request flag blocks a second delete of the same item with 0x1000020C.
-                EOSException.throwIf_((inItem.getDleteRequest()), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x1000020C));
+                EOSException.throwIf_((inItem.getDleteRequest()), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_DELETE_REQEST_DELETED_ITEM));
                 inItem.setDleteRequest(true);
                 
                 Action<EOSError> userOperation = inOperation;
@@ -2519,7 +2504,7 @@ namespace com.selnevel.eos {
                 // The flag is cleared in finally whenever the error is not 0x1000020C, except for a
                 // posted delete, whose completion clears it on failure. A rejected duplicate call
                 // therefore leaves the first call's flag alone.
-                if (error.ErrorID != 0x1000020C && inItem != null && (execSync || error.ErrorID != 0)) inItem.setDleteRequest(false);
+                if (error.ErrorID != EOSError.EOS_ERR_DELETE_REQEST_DELETED_ITEM && inItem != null && (execSync || error.ErrorID != 0)) inItem.setDleteRequest(false);
             }
             
             return error;
@@ -2538,9 +2523,9 @@ namespace com.selnevel.eos {
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
                 
-                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 // An item whose image size is 0 is rejected before any file is touched.
-                EOSException.throwIf_((inItem.getImageSize() == 0), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIf_((inItem.getImageSize() == 0), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 
                 // サムネイルキャッシュの削除
                 if ((EOSDeleteTarget.EOS_DELETE_TARGET_THUMB_IMAGE == inTarget) ||  (EOSDeleteTarget.EOS_DELETE_TARGET_ALL == inTarget)) {
@@ -2584,7 +2569,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2603,7 +2587,7 @@ namespace com.selnevel.eos {
             
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
                 error = downloadCancelOfItem(inItem, inTarget, inExecSync, inOperation);
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
@@ -2729,7 +2713,7 @@ namespace com.selnevel.eos {
             
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIf_(inItem.getIsOtherCamera(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x1000020A));
+                EOSException.throwIf_(inItem.getIsOtherCamera(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_RATING_OTHER_CAMERA_ITEM));
                 
                 Action<EOSError> userOperation = inOperation;
                 EOSSetRatingCommand cmd = new EOSSetRatingCommand(this, inItem, inRating);
@@ -2745,7 +2729,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2754,7 +2737,7 @@ namespace com.selnevel.eos {
         public EOSError cameraObjectExistInStorage(EOSStorageInfo inStorageInfo, bool execSync, Action<EOSError, bool> inOperation)
         {
 
-            EOSError _error = EOSError.NOERR;
+            EOSError error = EOSError.NOERR;
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
@@ -2769,17 +2752,17 @@ namespace com.selnevel.eos {
                     });
 
                 if (execSync) {
-                    _error = EOSCommandProcessor.getInstance().sendCommand(cmd);
+                    error = EOSCommandProcessor.getInstance().sendCommand(cmd);
                 } else {
                     EOSCommandProcessor.getInstance().postCommand(cmd);
                 }
             } catch (EOSException e) {
-                _error = e.Error;
+                error = e.Error;
             } catch (Exception) {
-                _error = EOSError.UNKNOWNERROR;
+                error = EOSError.UNKNOWNERROR;
             }
 
-            return _error;
+            return error;
         }
 
         /**
@@ -2800,7 +2783,7 @@ namespace com.selnevel.eos {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
                 
                 Action<EOSError> userOperation = inOperation;
-                EOSMovieSelectSwCommand cmd = new EOSMovieSelectSwCommand(this, inOnOff == true ? 1 : 0);
+                EOSMovieSelectSwCommand cmd = new EOSMovieSelectSwCommand(this, inOnOff ? 1 : 0);
                 cmd.setLevel(2);
                 cmd.setCompletion((EOSCommand inCommand) => {
                     if(userOperation != null) userOperation(inCommand.getError());
@@ -2812,7 +2795,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -2838,13 +2820,13 @@ namespace com.selnevel.eos {
 
             EOSError error = EOSError.NOERR;
 
-            int arg2 = isLvOff ? 1 : 0;
+            int lvOffParam = isLvOff ? 1 : 0;
             
             try
             {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
 
-                EOSSendStatusCommand cmd = new EOSSendStatusCommand(this, 0, arg2);
+                EOSSendStatusCommand cmd = new EOSSendStatusCommand(this, 0, lvOffParam);
                 cmd.setCompletion((EOSCommand inCommand) => {
                     EOSSendStatusCommand cmdWrk = (EOSSendStatusCommand) inCommand;
                    
@@ -2870,7 +2852,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -2924,7 +2905,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
 
             return error;
@@ -2945,23 +2925,23 @@ namespace com.selnevel.eos {
                 for (i = 0; i < count; i++) {
                     err = EDSDK.EdsGetChildAtIndex(mCameraRef, i, out volume);
                     if (err == 0) {
-                        EDSDK.EdsVolumeInfo inVolumeInfo;
-                        err = EDSDK.EdsGetVolumeInfo(volume, out inVolumeInfo);
+                        EDSDK.EdsVolumeInfo edsVolumeInfo;
+                        err = EDSDK.EdsGetVolumeInfo(volume, out edsVolumeInfo);
                         if (err == 0) {
-                            bool isNewInfo = false;
+                            bool isKnownVolume = false;
                             // Volumes are matched by VolumeRef. Known ones get fresh info, unknown
                             // ones are appended, and the existing list is reused.
                             foreach (EOSStorageInfo info in newVolumeInfoList) {
                                 if (info.VolumeRef == volume) {
-                                    info.VolumeInfo = new EDSDK.VolumeInfo(inVolumeInfo);
-                                    isNewInfo = true;
+                                    info.VolumeInfo = new EDSDK.VolumeInfo(edsVolumeInfo);
+                                    isKnownVolume = true;
                                     break;
                                 }
                             }
-                            if (!isNewInfo) {
-                                EOSStorageInfo newVolumeInfo = new EOSStorageInfo(volume, 0);
-                                newVolumeInfo.VolumeInfo = new EDSDK.VolumeInfo(inVolumeInfo);
-                                newVolumeInfoList.Add(newVolumeInfo);
+                            if (!isKnownVolume) {
+                                EOSStorageInfo newStorageInfo = new EOSStorageInfo(volume, 0);
+                                newStorageInfo.VolumeInfo = new EDSDK.VolumeInfo(edsVolumeInfo);
+                                newVolumeInfoList.Add(newStorageInfo);
                             }
                             EDSDK.EdsRelease(volume);
                         }
@@ -3042,7 +3022,7 @@ namespace com.selnevel.eos {
                 mCameraRef     = camera;
 
                 err = EDSDK.EdsSetPropertyData(camera, 0x01000000, 
-                                EDSDK.EdsDataType.UInt32, 8929, (object)3155);
+                                EDSDK.EdsDataType.UInt32, 8929, 3155);
                 EOSException.throwIfSDKError_(err);
 
                 // Property Event Handler
@@ -3097,8 +3077,7 @@ namespace com.selnevel.eos {
                 }
 
                 // モデルIDの取得
-                if (EDSDK.EdsGetPropertyData(camera, 0x01000001, 0, out mModelID) == 0) {
-                }
+                EDSDK.EdsGetPropertyData(camera, 0x01000001, 0, out mModelID);
 
                 // Creates the cache directories for the first two names in sCacheDir. Failures are
                 // ignored.
@@ -3373,45 +3352,45 @@ namespace com.selnevel.eos {
             EOSDispInfo dispInfo = null;
             
             switch (inDispInfoID) {
-            case 2: // Av
+            case EOSDispInfo.EOS_DispInfoId_Av:
                 if (mAvDisp == null)
-                    mAvDisp = EOSDispInfo.createIntData(2, inKind, inValue);
+                    mAvDisp = EOSDispInfo.createIntData(EOSDispInfo.EOS_DispInfoId_Av, inKind, inValue);
                 else {
                     mAvDisp.setKind(inKind);
                     mAvDisp.setValue(inValue);
                 }
                 dispInfo = mAvDisp;
                 break;
-            case 1: // Tv
+            case EOSDispInfo.EOS_DispInfoId_Tv:
                 if (mTvDisp == null)
-                    mTvDisp = EOSDispInfo.createIntData(1, inKind, inValue);
+                    mTvDisp = EOSDispInfo.createIntData(EOSDispInfo.EOS_DispInfoId_Tv, inKind, inValue);
                 else {
                     mTvDisp.setKind(inKind);
                     mTvDisp.setValue(inValue);
                 }
                 dispInfo = mTvDisp;
                 break;
-            case 3: // ISO
+            case EOSDispInfo.EOS_DispInfoId_Iso:
                 if (mISODisp == null)
-                    mISODisp = EOSDispInfo.createIntData(3, inKind, inValue);
+                    mISODisp = EOSDispInfo.createIntData(EOSDispInfo.EOS_DispInfoId_Iso, inKind, inValue);
                 else {
                     mISODisp.setKind(inKind);
                     mISODisp.setValue(inValue);
                 }
                 dispInfo = mISODisp;
                 break;
-            case 5: // MesComp
+            case EOSDispInfo.EOS_DispInfoId_MesComp:
                 if (mMesComp == null)
-                    mMesComp = EOSDispInfo.createIntData(5, inKind, inValue);
+                    mMesComp = EOSDispInfo.createIntData(EOSDispInfo.EOS_DispInfoId_MesComp, inKind, inValue);
                 else {
                     mMesComp.setKind(inKind);
                     mMesComp.setValue(inValue);
                 }
                 dispInfo = mMesComp;
                 break;
-            case 7: // CountDown
+            case EOSDispInfo.EOS_DispInfoId_CountDown:
                 if (mCountDown == null)
-                    mCountDown = EOSDispInfo.createIntData(7, inKind, inValue);
+                    mCountDown = EOSDispInfo.createIntData(EOSDispInfo.EOS_DispInfoId_CountDown, inKind, inValue);
                 else {
                     mCountDown.setKind(inKind);
                     mCountDown.setValue(inValue);
@@ -3476,7 +3455,7 @@ namespace com.selnevel.eos {
             }
         }
 
-        private int handlePropertyEvent(int inEvent, int inPropertyID, int inParam, IntPtr inCon)
+        private int handlePropertyEvent(int inEvent, int inPropertyID, int inParam, IntPtr inContext)
         {
             EOSCameraCommand cmd = null;
             EOSCamera connectedCamera = EOSCore.getInstance().getConnectedCamera();
@@ -3488,17 +3467,17 @@ namespace com.selnevel.eos {
                     cmd.setLevel(2);
                     cmd.setCompletion((EOSCommand inCommand) =>
                     {
-                        int propertyID_ = (((EOSGetPropertyCommand)inCommand).PropertyID);
-                        (((EOSCameraCommand)inCommand).Camera).notifyPropertyChanged(propertyID_);
+                        int propertyID = (((EOSGetPropertyCommand)inCommand).PropertyID);
+                        (((EOSCameraCommand)inCommand).Camera).notifyPropertyChanged(propertyID);
 
-                        if (propertyID_ == 0x500)
+                        if (propertyID == 0x500)
                         {
-                            EOSProperty property = (((EOSCameraCommand )inCommand).Camera).getProperty(propertyID_);
+                            EOSProperty property = (((EOSCameraCommand )inCommand).Camera).getProperty(propertyID);
                             if (property != null)
                             {
                                 // A nonzero RemoteState starts the LiveView manager and zero stops
                                 // it. The condition update follows in both cases.
-                                if (((EOSData.EOSLiveViewState) property.Data).RemoteState != 0)
+                                if (((EOSData.EOSLiveViewState) property.Data).RemoteState != EOSData.EOS_LIVEVIEW_REMOTE_STATE_OFF)
                                 {
                                     EOSLiveViewManager.getInstance().startLiveView();
                                 }
@@ -3585,12 +3564,10 @@ namespace com.selnevel.eos {
                                     ((EOSCameraCommand)inCommand).Camera, evt);
                             }
                             if (camera.getCameraItemDatabase() != null) {
-                                item.getItemType();
-                                int N_EOS_NOTIFY_CHANGE_ADD_ITEM = 4;
                                 if (camera.getCameraItemDatabase().getFilterNotifyChangeInfo() != 0) {
                                     Dictionary<string, Object> info = new Dictionary<string, Object>();
-                                    info["EOS_ITEM_DATABASE"] = camera.getCameraItemDatabase();
-                                    info["EOS_CHANGE_INFO"] = N_EOS_NOTIFY_CHANGE_ADD_ITEM;
+                                    info[EOSItemDatabase.EOS_ITEM_DATABASE] = camera.getCameraItemDatabase();
+                                    info[EOSItemDatabase.EOS_CHANGE_INFO] = EOSEvent.EOS_ITEM_DATABASE_ITEM_ADDED;
                                     EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, info);
                                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, 
                                         camera, evt);
@@ -3621,10 +3598,10 @@ namespace com.selnevel.eos {
                                         .fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
                             }
                             if (camera.getCameraItemDatabase() != null) {
-                                if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & 8) != 0) {
+                                if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & EOSEvent.EOS_ITEM_DATABASE_ITEM_REMOVED) != 0) {
                                     Dictionary<string, Object> info = new Dictionary<string, Object>();
-                                    info["EOS_ITEM_DATABASE"] = camera.getCameraItemDatabase();
-                                    info["EOS_CHANGE_INFO"] = 8;
+                                    info[EOSItemDatabase.EOS_ITEM_DATABASE] = camera.getCameraItemDatabase();
+                                    info[EOSItemDatabase.EOS_CHANGE_INFO] = EOSEvent.EOS_ITEM_DATABASE_ITEM_REMOVED;
                                     EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, 
                                         info);
                                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, 
@@ -3640,9 +3617,9 @@ namespace com.selnevel.eos {
                             treeCmd.setCompletion((EOSCommand inCompCommand) =>
                                 {
                                     if (inCompCommand.getError().ErrorID == 0) {
-                                        List<EOSItem> list_ = ((EOSDirectoryTreeCommand)inCompCommand).getItemList();
-                                        if (list_.Count > 0) {
-                                            dirItemRemoved(list_[0]);
+                                        List<EOSItem> listedItems = ((EOSDirectoryTreeCommand)inCompCommand).getItemList();
+                                        if (listedItems.Count > 0) {
+                                            dirItemRemoved(listedItems[0]);
                                         }
                                     }
                                 });
@@ -3671,10 +3648,9 @@ namespace com.selnevel.eos {
                                 List<EOSItem> updateList = camera.getCameraItemDatabasePrivate().updateDirectoryItemRef(inRef, itemList);
 
                                 // ItemInfoがクリアされた後にremoveのイベント通知する
-                                foreach (EOSItem item_ in updateList)
+                                foreach (EOSItem clearedItem in updateList)
                                 {
-                                    item_.getItemType();
-                                    EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_ITEM_REMOVED, item_);
+                                    EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_ITEM_REMOVED, clearedItem);
                                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
                                 }
 
@@ -3683,11 +3659,11 @@ namespace com.selnevel.eos {
                                 {
                                     if (camera.getCameraItemDatabase() != null)
                                     {
-                                        if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & 8) != 0)
+                                        if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & EOSEvent.EOS_ITEM_DATABASE_ITEM_REMOVED) != 0)
                                         {
                                             Dictionary<string, Object> info = new Dictionary<string, Object>();
-                                            info["EOS_ITEM_DATABASE"] = camera.getCameraItemDatabase();
-                                            info["EOS_CHANGE_INFO"] = 8;
+                                            info[EOSItemDatabase.EOS_ITEM_DATABASE] = camera.getCameraItemDatabase();
+                                            info[EOSItemDatabase.EOS_CHANGE_INFO] = EOSEvent.EOS_ITEM_DATABASE_ITEM_REMOVED;
                                             EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, info);
                                             EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
                                         }
@@ -3707,9 +3683,9 @@ namespace com.selnevel.eos {
                     EOSCamera camera = this;
                     int storageId = 0;
                     foreach (EOSStorageInfo info in camera.getStorageInfoList()) {
-                        EDSDK.EdsVolumeInfo eds;
-                        if (EDSDK.EdsGetVolumeInfo(inRef, out eds) == 0) {
-                            EDSDK.VolumeInfo volume = new EDSDK.VolumeInfo(eds);
+                        EDSDK.EdsVolumeInfo edsVolumeInfo;
+                        if (EDSDK.EdsGetVolumeInfo(inRef, out edsVolumeInfo) == 0) {
+                            EDSDK.VolumeInfo volume = new EDSDK.VolumeInfo(edsVolumeInfo);
                             storageId = volume.mStorageID;
                             // Storage ids are compared with the lowest bit masked. Example:
                             // 0x00010001 matches 0x00010000.
@@ -3743,10 +3719,10 @@ namespace com.selnevel.eos {
                     }
                     if (camera.getCameraItemDatabase() != null 
                         && camera.getCameraItemDatabase().getTargetStorage().StorageId == storageId) {
-                        if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & 1) != 0) {
+                        if ((camera.getCameraItemDatabase().getFilterNotifyChangeInfo() & EOSEvent.EOS_ITEM_DATABASE_STORAGE_FORMATED) != 0) {
                             Dictionary<string, Object> info = new Dictionary<string, Object>();
-                            info["EOS_ITEM_DATABASE"] = camera.getCameraItemDatabase();
-                            info["EOS_CHANGE_INFO"] = 1;
+                            info[EOSItemDatabase.EOS_ITEM_DATABASE] = camera.getCameraItemDatabase();
+                            info[EOSItemDatabase.EOS_CHANGE_INFO] = EOSEvent.EOS_ITEM_DATABASE_STORAGE_FORMATED;
                             EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DATABASE_INFO_CHANGED, info);
                             EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
                         }
@@ -3762,7 +3738,7 @@ namespace com.selnevel.eos {
                     // delayed task. The task's handler releases it.
                     EDSDK.EdsRetain(volumeRef);
                     EDSDK.EdsRelease(inRef);
-                    Task.Run(async () => {
+                    Task.Run(() => {
                         Task.Delay(10).Wait();
                         camera.handleCtgInfoCheckCompleted(volumeRef);
                     });
@@ -3779,8 +3755,7 @@ namespace com.selnevel.eos {
                         if (item != null) {
                             EDSDK.EdsFileAttribute fileAttribute;
                             if (EDSDK.EdsGetAttribute(inRef, out fileAttribute) == 0) {
-                                int attribute = (int)fileAttribute;
-                                item.setAttribute(attribute);
+                                item.setAttribute((int)fileAttribute);
                             }
                             EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_ITEM_ATTRIBUTE_CHANGED, item);
                             EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
@@ -3795,37 +3770,37 @@ namespace com.selnevel.eos {
                     {
                         EOSData.EOSImportData importData = null;
                         EOSCamera camera = ((EOSCameraCommand)inCommand).Camera;
-                        EDSDK.ObjectContainer imp = new EDSDK.ObjectContainer();
-                        if (EDSDK.EdsGetImportInfo(camera.mCameraRef, imp) == 0) {
-                            EDSDK.ImportInfo importInfo = (EDSDK.ImportInfo)imp.Object;
-                            List<EOSItem> ipList = new List<EOSItem>();
-                            for (int no = 0; no < importInfo.mImportItemNum; no++) {
+                        EDSDK.ObjectContainer importInfoContainer = new EDSDK.ObjectContainer();
+                        if (EDSDK.EdsGetImportInfo(camera.mCameraRef, importInfoContainer) == 0) {
+                            EDSDK.ImportInfo importInfo = (EDSDK.ImportInfo)importInfoContainer.Object;
+                            List<EOSItem> importItems = new List<EOSItem>();
+                            for (int i = 0; i < importInfo.mImportItemNum; i++) {
                                 IntPtr directoryItemRef;
-                                if (EDSDK.EdsGetImportItemRef(camera.getCameraRef(), no, out directoryItemRef) == 0) {
+                                if (EDSDK.EdsGetImportItemRef(camera.getCameraRef(), i, out directoryItemRef) == 0) {
                                     EDSDK.EdsDirectoryItemInfo dirItemInfo;
                                     if (EDSDK.EdsGetDirectoryItemInfo(directoryItemRef, out dirItemInfo) == 0) {
-                                        EDSDK.DirectoryItemInfo firstBornItemInfo = new EDSDK.DirectoryItemInfo(dirItemInfo);
+                                        EDSDK.DirectoryItemInfo itemInfo = new EDSDK.DirectoryItemInfo(dirItemInfo);
 
-                                        EOSItem newItem = new EOSItem(firstBornItemInfo);
+                                        EOSItem newItem = new EOSItem(itemInfo);
                                         
                                         newItem.setDirectoryItemRef(directoryItemRef);
                                         EDSDK.EdsRelease(directoryItemRef);
-                                        IntPtr vlVolRef;
-                                        if (EDSDK.EdsGetParent(directoryItemRef, out vlVolRef) == 0) {
-                                            newItem.setParentDirectoryItemRef(vlVolRef);
-                                            EDSDK.EdsRelease(vlVolRef);
+                                        IntPtr parentRef;
+                                        if (EDSDK.EdsGetParent(directoryItemRef, out parentRef) == 0) {
+                                            newItem.setParentDirectoryItemRef(parentRef);
+                                            EDSDK.EdsRelease(parentRef);
                                         }
                                         EDSDK.EdsFileAttribute fileAttr;
                                         if (EDSDK.EdsGetAttribute(directoryItemRef, out fileAttr) == 0) {
-                                            newItem.setAttribute((int)(fileAttr));
+                                            newItem.setAttribute((int)fileAttr);
                                         }
-                                        ipList.Add(newItem);
+                                        importItems.Add(newItem);
                                     }
                                 }
                             }
-                            if (0 < ipList.Count)
+                            if (0 < importItems.Count)
                             {
-                                importData = new EOSData.EOSImportData(importInfo.mResizeSize, importInfo.mResizeQuality, ipList);
+                                importData = new EOSData.EOSImportData(importInfo.mResizeSize, importInfo.mResizeQuality, importItems);
                                 camera.setImportData(importData);
                                 EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_ITEM_REQUEST_IMPORT, importData);
                                 EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, inContext, evt);
@@ -3851,15 +3826,15 @@ namespace com.selnevel.eos {
             if (mCameraRef == EDSDK.OBJ_NULL) {
                 EDSDK.EdsRelease(inVolRef);
             } else if (mStorageInfoList == null) {
-                Task.Run(async () => {
+                Task.Run(() => {
                     Task.Delay(10).Wait();
                     handleCtgInfoCheckCompleted(inVolRef);
                 });
             } else if (mStorageInfoList != null) {
-                foreach (EOSStorageInfo volCamera in mStorageInfoList)
+                foreach (EOSStorageInfo storageInfo in mStorageInfoList)
                 {
-                    if (volCamera.VolumeRef == inVolRef) {
-                            volCamera.HasCatalog = true;
+                    if (storageInfo.VolumeRef == inVolRef) {
+                            storageInfo.HasCatalog = true;
                             if (mCameraItemDatabase != null && mCameraItemDatabase.getTargetStorage().VolumeRef == inVolRef) {
                                 mCameraItemDatabase.updateCatalogInfo();
                             }
@@ -3885,41 +3860,40 @@ namespace com.selnevel.eos {
                     break;
                 
                 case 0x301: // 電源オフ
-                    EOSCamera camera = this;
-                    EOSCore.getInstance().disconnectCamera(camera, 1);
+                    EOSCore.getInstance().disconnectCamera(this, EOSCore.EOS_DISCONNECT_OPTION_CAMERA_WIRELESS_OFF);
                     break;
                 
                 case 0x302:
-                    EOSEvent jobStateChangedEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_JOBSTATE_CHANGED, (int)inParam);
+                    EOSEvent jobStateChangedEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_JOBSTATE_CHANGED, inParam);
                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, jobStateChangedEvent);
                     break;
                 
                 case 0x305:
-                    EOSEvent shootingErrorEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_SHOOTING_ERROR, (int)inParam);
+                    EOSEvent shootingErrorEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_SHOOTING_ERROR, inParam);
                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, shootingErrorEvent);
                     break;
                 
                 case 0x309:
-                    EOSEvent afResultEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_AF_RESULT, (int)inParam);
+                    EOSEvent afResultEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_AF_RESULT, inParam);
                     EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, afResultEvent);
                     break;
                 
                 case 0x31B: // 表示情報通知
-                    EOSCameraCommand dispInfoCommand = new EOSGetDispInfoCommand(this, (int)inParam);
+                    EOSCameraCommand dispInfoCommand = new EOSGetDispInfoCommand(this, inParam);
                     
                     dispInfoCommand.setLevel(2);
                     dispInfoCommand.setCompletion((EOSCommand inCommand) => {
                         if (sOpenPrivateKey) {
-                            int cmdWrkDispInfoState = ((EOSGetDispInfoCommand)inCommand).State;
+                            int dispInfoState = ((EOSGetDispInfoCommand)inCommand).State;
                             
                             // A state of -1 means nothing was reported, so it never replaces the
                             // stored state.
-                            if (cmdWrkDispInfoState != -1
-                                && ((EOSCameraCommand)inCommand).Camera.getDispInfoState() != cmdWrkDispInfoState)
+                            if (dispInfoState != -1
+                                && ((EOSCameraCommand)inCommand).Camera.getDispInfoState() != dispInfoState)
                             {
-                                ((EOSCameraCommand)inCommand).Camera.setDispInfoState(cmdWrkDispInfoState);
+                                ((EOSCameraCommand)inCommand).Camera.setDispInfoState(dispInfoState);
                                 
-                                EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DISPSTATE_CHANGED, cmdWrkDispInfoState);
+                                EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_DISPSTATE_CHANGED, dispInfoState);
                                 
                                 EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, ((EOSCameraCommand)inCommand).Camera, evt);
                             }
@@ -3945,17 +3919,16 @@ namespace com.selnevel.eos {
                     break;
 
                 case 0x31E: // タッチ通信
-                    EOSEvent evt10 = new EOSEvent(EOSEvent.EventID.EOS_EVENT_TOUCH_TRANS, (int)inParam);
-                    EOSCamera camera10 = this;
-                    camera10.setTouchTranceState(true); // タッチ通信が発生したことを、UIレイヤーが把握できるように、フラグを設定する。
+                    EOSEvent touchTransEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_TOUCH_TRANS, inParam);
+                    setTouchTranceState(true); // タッチ通信が発生したことを、UIレイヤーが把握できるように、フラグを設定する。
 
-                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt10);
+                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, touchTransEvent);
                     break;
                 
                 case 0x31F:
-                    EOSEvent evt11 = new EOSEvent(EOSEvent.EventID.EOS_EVENT_IMPORT_ERROR, (int)inParam);
+                    EOSEvent importErrorEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_IMPORT_ERROR, inParam);
 
-                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt11);
+                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, importErrorEvent);
                     break;
                 
                 //ペアリング要求通知
@@ -3963,49 +3936,46 @@ namespace com.selnevel.eos {
 
                     int connectReason = inParam;
 
-                    EOSCamera camera12 = (EOSCamera)this;
-
                     EDSDK.ObjectContainer bleAddress = new EDSDK.ObjectContainer();
 
-                    EDSDK.EdsGetBleAddress(camera12.getCameraRef(), bleAddress);
+                    EDSDK.EdsGetBleAddress(getCameraRef(), bleAddress);
 
                     // The BLE address is read as a long and passed with the connect reason.
-                    long pariringRequestAddress = (long)bleAddress.Object;
+                    long pairingRequestAddress = (long)bleAddress.Object;
                     
-                    EOSData.EOSBlePairingRequest pairingRequest = new EOSData.EOSBlePairingRequest(connectReason, pariringRequestAddress);
+                    EOSData.EOSBlePairingRequest pairingRequest = new EOSData.EOSBlePairingRequest(connectReason, pairingRequestAddress);
 
-                    EOSEvent evt12 = new EOSEvent(EOSEvent.EventID.EOS_EVENT_REQUEST_BLEPAIRING, pairingRequest);
-                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt12);
+                    EOSEvent blePairingEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_REQUEST_BLEPAIRING, pairingRequest);
+                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, blePairingEvent);
                     break;
                 
                 //プッシュ許可リクエスト要求通知
                 case 0x322:
                     int pushMode = inParam; // プッシュ型通知情報取得
 
-                    EOSEvent evt13 = new EOSEvent(EOSEvent.EventID.EOS_EVENT_REQUEST_PUSH_MODE, pushMode);
-                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt13);
+                    EOSEvent pushModeEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_REQUEST_PUSH_MODE, pushMode);
+                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, pushModeEvent);
                     
                     break;
                 
                 // パワーズームステータス取得
                 case 0x311:
-                    EOSCamera camera14 = this;
-                    camera14.setPowerZoomStatus(inParam);
+                    setPowerZoomStatus(inParam);
 
                     // パワーズームステータス属性変更通知イベント発生
-                    EOSEvent evt14 = new EOSEvent(EOSEvent.EventID.EOS_EVENT_POWERZOOM_INFO_CHANGED, inParam);
-                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt14);
+                    EOSEvent powerZoomEvent = new EOSEvent(EOSEvent.EventID.EOS_EVENT_POWERZOOM_INFO_CHANGED, inParam);
+                    EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, powerZoomEvent);
                     break;
                 
                 case 0x323: // トランスコード進捗通知
 
-                    EOSCameraCommand cmd2 = new EOSGetTranscodeProgressCommand(this);
-                    cmd2.setCompletion((EOSCommand inCommand) =>
+                    EOSCameraCommand transcodeProgressCommand = new EOSGetTranscodeProgressCommand(this);
+                    transcodeProgressCommand.setCompletion((EOSCommand inCommand) =>
                         {
                             EOSEvent evt = new EOSEvent(EOSEvent.EventID.EOS_EVENT_TRANSCODE_PROGRESS, ((EOSGetTranscodeProgressCommand)inCommand).TrascodeProgress);
                             EOSEventBroadcaster.getInstance().fireEvent(EOSEvent.EventType.EOS_CAMERA_EVENT, this, evt);
                         });
-                    if (cmd2 != null) cmd2.execute();
+                    if (transcodeProgressCommand != null) transcodeProgressCommand.execute();
                     break;
 
                 case 0x304:
@@ -4027,7 +3997,7 @@ namespace com.selnevel.eos {
             bool sendError = true;
             // Thumbnail commands failing with 0xA106 raise no camera error event, because
             // downloadThumbnail retries them itself.
-            if (inError.ErrorID == 0xA106) {
+            if (inError.ErrorID == EOSError.EOS_ERR_MEMORYSTATUS_NOTREADY) {
                 if (inCommand is EOSDownloadThumbCommand) {
                     sendError = false;
                 }
@@ -4069,7 +4039,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4101,7 +4070,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4135,7 +4103,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4163,7 +4130,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4189,7 +4155,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4208,8 +4173,8 @@ namespace com.selnevel.eos {
             
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
-                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
+                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
 
                 Action<EOSError, long> userOperation = inOperation;
                 EOSRequestEstimateTranscodeSizeCommand cmd = new EOSRequestEstimateTranscodeSizeCommand(this, inTranscodeItem);
@@ -4225,7 +4190,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4244,8 +4208,8 @@ namespace com.selnevel.eos {
             
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
-                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
+                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
 
                 Action<EOSError, EOSItem> userOperation = inOperation;
                 EOSStartTranscodeCommand cmd = new EOSStartTranscodeCommand(this, inTranscodeItem);
@@ -4260,7 +4224,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4279,8 +4242,8 @@ namespace com.selnevel.eos {
 
             try {
                 EOSException.throwIf_(!mIsConnected, EOSError.NOTCONNECTEDERROR);
-                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
-                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, 0x10000203));
+                EOSException.throwIfNull_(inTranscodeItem, new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
+                EOSException.throwIfNull_(inTranscodeItem.getDirectoryItemRef(), new EOSError(EOSError.ErrorType.EOS_ERR_TYPE_SDK, EOSError.EOS_ERR_INVALID_ITEM_PARAMETER));
 
                 Action<EOSError> userOperation = inOperation;
                 EOSStopTranscodeCommand cmd = new EOSStopTranscodeCommand(this, inTranscodeItem);
@@ -4296,7 +4259,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -4342,7 +4304,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -4369,7 +4330,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -4395,7 +4355,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             return error;
         }
@@ -4421,7 +4380,6 @@ namespace com.selnevel.eos {
                 error = e.Error;
             } catch (Exception) {
                 error = EOSError.UNKNOWNERROR;
-            } finally {
             }
             
             return error;
@@ -4476,7 +4434,6 @@ namespace com.selnevel.eos {
                     mError = e.Error;
                 } catch (Exception) {
                     mError = EOSError.UNKNOWNERROR;
-                } finally {
                 }
             }
         }
