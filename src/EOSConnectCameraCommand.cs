@@ -86,10 +86,10 @@ namespace com.selnevel.eos
 			err = EDSDK.EdsGetUPnPDeviceInfo(inUPnPCameraRef, out deviceInfo);
 			if (err == 0)
 			{
-				info["EOS_DETECT_CAMERA_NAME"]        = deviceInfo.mFriendlyName;
-				info["EOS_DETECT_CAMERA_MAC_ADDRESS"] = deviceInfo.mMacAddress;
-				info["EOS_DETECT_CAMERA_IP_ADDRESS"]  = deviceInfo.mIPAddress;
-				info["EOS_DETECT_CAMERA_NICK_NAME"]   = deviceInfo.mNickName;
+				info[EOSCore.EOS_DETECT_CAMERA_NAME]        = deviceInfo.mFriendlyName;
+				info[EOSCore.EOS_DETECT_CAMERA_MAC_ADDRESS] = deviceInfo.mMacAddress;
+				info[EOSCore.EOS_DETECT_CAMERA_IP_ADDRESS]  = deviceInfo.mIPAddress;
+				info[EOSCore.EOS_DETECT_CAMERA_NICK_NAME]   = deviceInfo.mNickName;
 
 				bool isPaired = true;
 				if (!EOSCore.isSupportOldInitiatorGUID(deviceInfo.mInitiatorUUID, mInitiatorGUID))
@@ -103,7 +103,7 @@ namespace com.selnevel.eos
 				}
 				// The stored flag is true when the GUIDs match, meaning the camera is already
 				// paired.
-				info["EOS_DETECT_CAMERA_PAREING"] = isPaired;
+				info[EOSCore.EOS_DETECT_CAMERA_PAREING] = isPaired;
 			}
 			return info;
 		}
@@ -132,21 +132,21 @@ namespace com.selnevel.eos
 						// dictionary.
 						if (usbDeviceInfo != null)
 						{
-							info["EOS_DETECT_CAMERA_NAME"] = usbDeviceInfo.mDeviceName;
-							info["EOS_DETECT_CAMERA_PORT_NAME"] = usbPath;
+							info[EOSCore.EOS_DETECT_CAMERA_NAME] = usbDeviceInfo.mDeviceName;
+							info[EOSCore.EOS_DETECT_CAMERA_PORT_NAME] = usbPath;
 							if (0 != usbDeviceInfo.mProductId)
 							{
 								// A product ID of 0x32D9 gives "0x32D9", with hexadecimal padded
 								// to four digits.
-								info["EOS_DETECT_CAMERA_USB_ID"] = string.Format("0x{0:X4}", usbDeviceInfo.mProductId);
+								info[EOSCore.EOS_DETECT_CAMERA_USB_ID] = string.Format("0x{0:X4}", usbDeviceInfo.mProductId);
 							}
 							else
 							{
-								info["EOS_DETECT_CAMERA_USB_ID"] = usbPath;
+								info[EOSCore.EOS_DETECT_CAMERA_USB_ID] = usbPath;
 							}
-							info["EOS_DETECT_CAMERA_MAC_ADDRESS"] = "";
-							info["EOS_DETECT_CAMERA_IP_ADDRESS"]  = "";
-							info["EOS_DETECT_CAMERA_NICK_NAME"]   = "";
+							info[EOSCore.EOS_DETECT_CAMERA_MAC_ADDRESS] = "";
+							info[EOSCore.EOS_DETECT_CAMERA_IP_ADDRESS]  = "";
+							info[EOSCore.EOS_DETECT_CAMERA_NICK_NAME]   = "";
 						}
 
 						//EOSCamera instance generation
@@ -179,7 +179,7 @@ namespace com.selnevel.eos
 
 						//Check if the search is MACAddress
 						// A camera whose info could not be read has no address and is passed over.
-						if (info.ContainsKey("EOS_DETECT_CAMERA_MAC_ADDRESS") && mCameraIdentifier.Equals(info["EOS_DETECT_CAMERA_MAC_ADDRESS"]))
+						if (info.ContainsKey(EOSCore.EOS_DETECT_CAMERA_MAC_ADDRESS) && mCameraIdentifier.Equals(info[EOSCore.EOS_DETECT_CAMERA_MAC_ADDRESS]))
 						{
 
 							// The matching camera reference is kept without being released; it is
