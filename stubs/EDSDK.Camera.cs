@@ -203,13 +203,16 @@ namespace com.selnevel.eos
 			}
 		}
 
+		/// <summary>The property each display-info id shows, -1 where it shows none.</summary>
+		private static readonly int[] sDispInfoProperties = { -1, PropID_Tv, PropID_Av, PropID_ISOSpeed, -1, PropID_ExposureCompensation };
+
 		/// <summary>
 		/// What the camera does on its own after a change: its display shows the new exposure
 		/// values, and a transfer mode that is switched on asks for the card's still images.
 		/// </summary>
 		private static void afterPropertyChange(CameraObject inCamera, int inPropertyID)
 		{
-			int dispInfoID = Array.IndexOf(new int[] { -1, PropID_Tv, PropID_Av, PropID_ISOSpeed, -1, PropID_ExposureCompensation }, inPropertyID);
+			int dispInfoID = Array.IndexOf(sDispInfoProperties, inPropertyID);
 			if (dispInfoID > 0) fireStateEvent(inCamera, 0x31B, dispInfoID);
 			if (inPropertyID == PropID_PushMode && (int)sProperties[PropID_PushMode] != 0) fireObjectEvent(inCamera, 0x211, sVolume);
 		}
@@ -310,11 +313,10 @@ namespace com.selnevel.eos
 				outInfo.mState = sUILocked ? 0 : 1;
 				return EDS_ERR_OK;
 			}
-			int[] shown = { -1, PropID_Tv, PropID_Av, PropID_ISOSpeed, -1, PropID_ExposureCompensation };
-			if (inDispInfoID < 0 || inDispInfoID >= shown.Length || shown[inDispInfoID] < 0) return ERR_NOT_SUPPORTED;
+			if (inDispInfoID < 0 || inDispInfoID >= sDispInfoProperties.Length || sDispInfoProperties[inDispInfoID] < 0) return ERR_NOT_SUPPORTED;
 			outInfo.mType = 1;
 			outInfo.mKind = 1;
-			outInfo.mValue = (int)propertyValue(shown[inDispInfoID], 0);
+			outInfo.mValue = (int)propertyValue(sDispInfoProperties[inDispInfoID], 0);
 			return EDS_ERR_OK;
 		}
 

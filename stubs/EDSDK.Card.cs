@@ -496,20 +496,20 @@ namespace com.selnevel.eos
 		/// </summary>
 		private static GpsInfo gpsInfo(string inNmea)
 		{
-			string[] f = inNmea.Split('*')[0].Split(',');
+			string[] fields = inNmea.Split('*')[0].Split(',');
 			double lat, lon, alt;
-			if (f.Length < 10 || !f[0].EndsWith("GGA") || !double.TryParse(f[2], NumberStyles.Float, CultureInfo.InvariantCulture, out lat)
-				|| !double.TryParse(f[4], NumberStyles.Float, CultureInfo.InvariantCulture, out lon)) return null;
+			if (fields.Length < 10 || !fields[0].EndsWith("GGA") || !double.TryParse(fields[2], NumberStyles.Float, CultureInfo.InvariantCulture, out lat)
+				|| !double.TryParse(fields[4], NumberStyles.Float, CultureInfo.InvariantCulture, out lon)) return null;
 			GpsInfo info = new GpsInfo
 			{
 				mGPSStatus = "A",
 				mGPSLatitude = Math.Floor(lat / 100) + (lat % 100) / 60,
-				mGPSLatitudeRef = f[3],
+				mGPSLatitudeRef = fields[3],
 				mGPSLongitude = Math.Floor(lon / 100) + (lon % 100) / 60,
-				mGPSLongitudeRef = f[5],
-				mGPSTimeStamp = f[1].Length >= 6 ? f[1].Substring(0, 2) + ":" + f[1].Substring(2, 2) + ":" + f[1].Substring(4, 2) : null,
+				mGPSLongitudeRef = fields[5],
+				mGPSTimeStamp = fields[1].Length >= 6 ? fields[1].Substring(0, 2) + ":" + fields[1].Substring(2, 2) + ":" + fields[1].Substring(4, 2) : null,
 			};
-			if (double.TryParse(f[9], NumberStyles.Float, CultureInfo.InvariantCulture, out alt))
+			if (double.TryParse(fields[9], NumberStyles.Float, CultureInfo.InvariantCulture, out alt))
 			{
 				info.mGPSAltitude = Math.Abs(alt);
 				info.mGPSAltitudeRef = alt < 0 ? 1 : 0;

@@ -333,7 +333,6 @@ namespace com.selnevel.eos
 		{
 			public string mPath;
 			public int mObjectID;
-			public long mReadPosition;
 		}
 
 		private class CatalogObject : Handle
